@@ -1,0 +1,30 @@
+using System.Linq;
+
+public class CanyonOne : Episode
+{
+    public override Enums.Episode Code { get { return Enums.Episode.CanyonOne; } }
+
+    public override string Name { get { return "Canyon"; } }
+
+	public override bool Available
+	{
+		get {
+			if (Bought) return true;
+		    int multiplier = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.CanyonOne).Select(x => x.PacketCount).FirstOrDefault();
+			if(multiplier >= PacketsNeeded) return true;
+		    return false;
+		}
+	}
+
+    public override float FirstLevelTargetDistance { get { return 600; } }
+
+    public override float TargetDistancePercentualIncrease { get { return 10f; } }
+
+    public override float TargetDistanceDivider { get { return 42f; } }
+
+    public override string LevelFolder { get { return "Episodes/CanyonOne/Levels";  } }
+
+    public override string TireEffectPath { get { return "Sounds/FX/suti_gravel"; } }
+
+    public override string BrakeEffectPath { get { return "Sounds/FX/jarrutus_gravel"; } }
+}

@@ -1,0 +1,4 @@
+public abstract class Objective
+{
+    public bool Done { get; set; }
+}

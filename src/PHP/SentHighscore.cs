@@ -1,0 +1,14 @@
+namespace PHP {
+	public class SentHighscore:Highscore {
+			
+		public int Level {
+			get;
+			set;
+		}
+		    
+		public int EpisodeId {
+		    get;
+		    set;
+		}
+	}
+}

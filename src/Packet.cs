@@ -1,0 +1,4 @@
+public abstract class Packet
+{
+    public abstract Enums.PacketType PacketType { get; }
+}

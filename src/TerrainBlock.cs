@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public abstract class TerrainBlock : MonoBehaviour 
+{
+	[HideInInspector]
+	public int Width;
+	
+	public int CurrentCount { get; set; }
+
+	public int CountLeft { get; set; }
+}
