@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
 
-using Bellaria.Utility.SmartLocalization;
 
 using PHP;
 using System;

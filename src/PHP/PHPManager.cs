@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PHP;
-using UnityEngine.Networking;
 using System.Text;
 
 namespace PHP {

@@ -1,0 +1,630 @@
+/*
+ * The host that runs the game: it sets the data folder, registers the scene and its prefabs, loads
+ * scene 0 and runs the frame loop, turning typed commands into the taps a player makes. Each tap
+ * goes through the button or touch area the scene wires it to, and only when that is on screen.
+ * The host also stands in for the physics the engine doesn't do for the car: the joints carry the
+ * car's root with its chassis, and the car rides on the road under it, set down on it when it is
+ * above (landing at the speed of the fall) and kept on it after. After each command one status
+ * line is printed, read from the game's own state and labels; the game's log lines are printed
+ * as they come.
+ */
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME, episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, quit";
+
+    /// <summary>
+    /// The chassis rides this high above the road, on its tires.
+    /// </summary>
+    private const float RIDE_HEIGHT = 1f;
+    private const float GRAVITY = 9.81f;
+
+    public static int Main(string[] args)
+    {
+        string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".driving-game");
+        if (args.Length == 2 && args[0] == "--data")
+        {
+            dataPath = args[1];
+        }
+        else if (args.Length != 0)
+        {
+            Console.Error.WriteLine("usage: Example [--data FOLDER]   (the saved game's folder, ~/.driving-game by default)");
+            return 2;
+        }
+
+        Launch(dataPath);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (!Command(line))
+            {
+                return 0;
+            }
+        }
+        Quit();
+        return 0;
+    }
+
+    /// <summary>
+    /// A new play session with its saved game in dataPath: scene 0 loaded and its first frame run.
+    /// </summary>
+    public static void Launch(string dataPath)
+    {
+        Host.Reset(dataPath, typeof(GameInit).Assembly);
+        Host.SetScreen(1280, 720);
+        SceneBuilder.Register();
+        Host.LoadScene(0);
+        Step(1);
+        Console.WriteLine(Status());
+    }
+
+    /// <summary>
+    /// Runs one typed command and prints the status line; false after quit.
+    /// </summary>
+    public static bool Command(string line)
+    {
+        string[] words = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        string argument = string.Empty;
+        if (words.Length > 1)
+        {
+            argument = words[1].Trim();
+        }
+
+        try
+        {
+            switch (words[0].ToLowerInvariant())
+            {
+                case "quit":
+                    Quit();
+                    return false;
+                case "play":
+                    Press("Play Button", 2f);
+                    break;
+                case "brake":
+                    UnityEngine.Object.FindObjectOfType<TouchInput>().BrakeDown();
+                    Step(1);
+                    break;
+                case "release":
+                    UnityEngine.Object.FindObjectOfType<TouchInput>().BrakeUp();
+                    Step(1);
+                    break;
+                case "wait":
+                    float seconds;
+                    if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
+                    {
+                        Console.WriteLine("wait SECONDS");
+                        return true;
+                    }
+                    Wait(seconds);
+                    break;
+                case "pause":
+                    Press("Pause Button", 0);
+                    break;
+                case "resume":
+                    Press("Resume Button", 2f);
+                    break;
+                case "home":
+                    Press("Home Button", 2f);
+                    break;
+                case "continue":
+                    Continue();
+                    break;
+                case "restart":
+                    Press("Restart Button", 2f);
+                    break;
+                case "exit":
+                    Press("Exit Button", 2f);
+                    break;
+                case "hit":
+                    float speed;
+                    if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out speed))
+                    {
+                        Console.WriteLine("hit SPEED");
+                        return true;
+                    }
+                    Hit(speed);
+                    break;
+                case "touch":
+                    Touch(argument);
+                    break;
+                case "episode":
+                    Swipe(UIManagerGame.instance.episodesPanel, argument);
+                    break;
+                case "vehicle":
+                    Swipe(UIManagerGame.instance.vehiclesPanel, argument);
+                    break;
+                case "scores":
+                    Scores();
+                    break;
+                case "packets":
+                    Press("Packets Button", 0);
+                    break;
+                case "open":
+                    Open();
+                    break;
+                case "close":
+                    Press("Packets Close Button", 0);
+                    break;
+                case "ad":
+                    Press("Ad Button", 0);
+                    break;
+                case "tab":
+                    Tab(argument);
+                    break;
+                case "sfx":
+                    Switch("SFX Switch");
+                    break;
+                case "music":
+                    Switch("Music Switch");
+                    break;
+                case "randomizer":
+                    Switch("Randomizer Switch");
+                    break;
+                case "part":
+                    Part(argument);
+                    break;
+                case "name":
+                    Name(argument);
+                    break;
+                case "help":
+                    if (Press("Help " + Capitalized(argument) + " Button", 0))
+                    {
+                        Console.WriteLine("help page " + UIManagerGame.instance.helpPageNumberText.text);
+                    }
+                    break;
+                default:
+                    Console.WriteLine("commands: " + COMMANDS);
+                    return true;
+            }
+        }
+        catch (TargetInvocationException e)
+        {
+            // what Unity does with an exception thrown in a button's call
+            Debug.LogException(e.InnerException);
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+
+        Console.WriteLine(Status());
+        return true;
+    }
+
+    /// <summary>
+    /// The end of the session: the game gets OnApplicationQuit.
+    /// </summary>
+    public static void Quit()
+    {
+        Host.Broadcast("OnApplicationQuit");
+    }
+
+    #region Frames
+
+    /// <summary>
+    /// Runs frames, each followed by the host's physics for the car.
+    /// </summary>
+    public static void Step(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Host.Step(1);
+            CarPhysics();
+        }
+    }
+
+    public static void Wait(float seconds)
+    {
+        Step(Math.Max(1, (int)Math.Round(seconds / Time.FrameLength)));
+    }
+
+    /// <summary>
+    /// Runs frames until done says so or seconds of game time passed, giving a web request its
+    /// real time (a little for each frame).
+    /// </summary>
+    private static void WaitUntil(Func<bool> done, float seconds)
+    {
+        for (float waited = 0; waited < seconds && !done(); waited += Time.FrameLength)
+        {
+            Step(1);
+            Thread.Sleep(2);
+        }
+    }
+
+    /// <summary>
+    /// The host's physics for the car, in place of the engine's joints, gravity and collisions:
+    /// the root (with the tires still joined to it) goes where the chassis's rigidbody took the
+    /// chassis, and the car rides on the road under it. Above the road it is set down on it, the
+    /// road's terrain meeting its parts at the speed of that fall; below it, it is lifted onto it.
+    /// A kinematic (stopped) car is left as it is.
+    /// </summary>
+    private static void CarPhysics()
+    {
+        Car car = Car.instance;
+        if (car == null || car.transform.parent == null || car.GetComponent<Rigidbody2D>().isKinematic)
+        {
+            return;
+        }
+        Transform root = car.transform.parent;
+        Rigidbody2D body = car.GetComponent<Rigidbody2D>();
+        root.position = root.position + car.transform.localPosition;
+        car.transform.localPosition = Vector3.zero;
+
+        float roadHeight;
+        GameObject road = RoadUnder(root.position, out roadHeight);
+        if (road == null)
+        {
+            return;
+        }
+        float fall = root.position.y - RIDE_HEIGHT - roadHeight;
+        root.position = new Vector3(root.position.x, roadHeight + RIDE_HEIGHT, root.position.z);
+        car.transform.localRotation = Quaternion.identity;
+        body.angularVelocity = 0;
+        body.velocity = new Vector2(body.velocity.x, 0);
+        if (fall > 0.05f)
+        {
+            Collide(car, road, Mathf.Sqrt(2 * GRAVITY * body.gravityScale * fall));
+        }
+    }
+
+    private static GameObject RoadUnder(Vector3 position, out float height)
+    {
+        foreach (RaycastHit2D hit in Physics2D.RaycastAll(new Vector2(position.x, position.y + 1000), Vector2.down))
+        {
+            if (hit.collider.CompareTag("terrain"))
+            {
+                height = hit.point.y;
+                return hit.collider.gameObject;
+            }
+        }
+        height = 0;
+        return null;
+    }
+
+    /// <summary>
+    /// The road meets the car's parts at speed: each solid collider still on the car gets
+    /// OnCollisionEnter2D from the terrain, and each wheel well from its tire, which strikes it
+    /// when the suspension bottoms out.
+    /// </summary>
+    private static void Collide(Car car, GameObject road, float speed)
+    {
+        foreach (Collider2D collider in car.transform.root.GetComponentsInChildren<Collider2D>())
+        {
+            if (!collider.enabled || collider.isTrigger)
+            {
+                continue;
+            }
+            GameObject other = road;
+            TireBreaker wheelWell = collider.GetComponent<TireBreaker>();
+            if (wheelWell != null)
+            {
+                other = wheelWell.tire;
+            }
+            collider.SendMessage("OnCollisionEnter2D", new Collision2D(other, new Vector2(0, speed), new ContactPoint2D(collider.transform.position)));
+        }
+    }
+
+    #endregion
+
+    #region Commands
+
+    /// <summary>
+    /// Taps the named button if it is on screen and enabled, then runs the frames for seconds.
+    /// </summary>
+    private static bool Press(string name, float seconds)
+    {
+        return Press(GameObject.Find(name), name, seconds);
+    }
+
+    private static bool Press(GameObject go, string name, float seconds)
+    {
+        if (go == null || !go.activeInHierarchy || go.GetComponent<Button>() == null)
+        {
+            Console.WriteLine(name + " is not on screen");
+            return false;
+        }
+        if (!go.GetComponent<Button>().interactable)
+        {
+            Console.WriteLine(name + " is disabled");
+            return false;
+        }
+        go.GetComponent<Button>().onClick.Invoke();
+        if (seconds > 0)
+        {
+            Wait(seconds);
+        }
+        else
+        {
+            Step(1);
+        }
+        return true;
+    }
+
+    private static void Hit(float speed)
+    {
+        float roadHeight;
+        GameObject road = null;
+        if (Car.instance != null)
+        {
+            road = RoadUnder(Car.instance.transform.position, out roadHeight);
+        }
+        if (road == null)
+        {
+            Console.WriteLine("no car on a road");
+            return;
+        }
+        Collide(Car.instance, road, speed);
+        Wait(0.25f);
+    }
+
+    /// <summary>
+    /// The car's body enters the named object's trigger.
+    /// </summary>
+    private static void Touch(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        if (target == null || Car.instance == null)
+        {
+            Console.WriteLine("no " + name + " in the scene");
+            return;
+        }
+        target.SendMessage("OnTriggerEnter2D", Car.instance.transform.FindChild("Body").GetComponent<Collider2D>());
+        Step(1);
+    }
+
+    /// <summary>
+    /// Drags the menu's content until partition N sits on the center marker, and lets go.
+    /// </summary>
+    private static void Swipe(GameObject panel, string argument)
+    {
+        SwipeScrollSnapMenu menu = panel.GetComponent<SwipeScrollSnapMenu>();
+        int n;
+        if (!int.TryParse(argument, NumberStyles.None, CultureInfo.InvariantCulture, out n) || n >= menu.partitions.Length)
+        {
+            Console.WriteLine("a partition from 0 (random) to " + (menu.partitions.Length - 1));
+            return;
+        }
+        if (!panel.activeInHierarchy)
+        {
+            Console.WriteLine(panel.name + " is not on screen");
+            return;
+        }
+        menu.startDrag();
+        menu.content.anchoredPosition = new Vector2(menu.content.anchoredPosition.x, -menu.partitions[n].anchoredPosition.y);
+        Step(1);
+        menu.EndDrag();
+        Wait(0.5f);
+    }
+
+    /// <summary>
+    /// Taps the selected episode's button, waits for its hall of fame and prints it.
+    /// </summary>
+    private static void Scores()
+    {
+        SwipeScrollSnapMenu menu = UIManagerGame.instance.episodesPanel.GetComponent<SwipeScrollSnapMenu>();
+        string before = HallOfFame();
+        GameObject selected = menu.partitions[GameManager.SelectedEpisodeIndex + 1].gameObject;
+        if (Press(selected, selected.name, 0))
+        {
+            WaitUntil(delegate { return HallOfFame() != before; }, 5f);
+            Console.WriteLine(HallOfFame());
+        }
+    }
+
+    /// <summary>
+    /// Taps to continue on the game-over screen, waits for the results to count up and the hall
+    /// of fame to come back, and prints both.
+    /// </summary>
+    private static void Continue()
+    {
+        string before = HallOfFame();
+        if (Press("Tap To Continue Button", 0))
+        {
+            WaitUntil(delegate { return !UIManagerGame.playResultAnimation && HallOfFame() != before; }, 10f);
+            Transform results = UIManagerGame.instance.resultPanel.transform;
+            Console.WriteLine("results: " + Label(results, "Header Text")
+                + ", last " + Label(results, "Last Score Count")
+                + ", best " + Label(results, "Best Score Count") + " (" + Label(results, "Best Score Text") + ")"
+                + ", flips " + Label(results, "Bonus Spot/Flipbonus/Count")
+                + ", trip " + Label(results, "Bonus Spot/Tripbonus/Count")
+                + ", level " + Label(results, "Level Count Text")
+                + ", progress " + Label(results, "Progress Bar Text"));
+            Console.WriteLine(HallOfFame());
+        }
+    }
+
+    /// <summary>
+    /// Taps the packet and prints what the newest content card shows.
+    /// </summary>
+    private static void Open()
+    {
+        int before = UnityEngine.Object.FindObjectsOfType<PacketContent>().Length;
+        if (Press("Packet Button", 0))
+        {
+            PacketContent[] cards = UnityEngine.Object.FindObjectsOfType<PacketContent>();
+            if (cards.Length > before)
+            {
+                PacketContent card = cards[cards.Length - 1];
+                Console.WriteLine("packet: " + card.headerText.text + " " + card.progressBarText.text + " " + card.upgradeText.text);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Taps the tab's button, opening the settings panel with its button first when it is closed.
+    /// </summary>
+    private static void Tab(string name)
+    {
+        if (!UIManagerGame.instance.settingsPanel.activeInHierarchy && !Press("Settings Button", 0))
+        {
+            return;
+        }
+        if (Press(Capitalized(name) + " Tab Button", 0) && Capitalized(name) == "Stats")
+        {
+            StatsPanel stats = UnityEngine.Object.FindObjectOfType<StatsPanel>();
+            Console.WriteLine("stats: driven " + stats.DistanceDrivenText.text + " m, jumped " + stats.DistanceJumpedText.text
+                + " m, flips " + stats.FlipsText.text + ", opened boxes " + stats.OpenedBoxesText.text
+                + ", longest jump " + stats.LongestJumpText.text + " m, play time " + stats.TotalPlayTimeText.text);
+        }
+    }
+
+    /// <summary>
+    /// Taps a switch and prints whether it shows on.
+    /// </summary>
+    private static void Switch(string name)
+    {
+        if (Press(name, 0))
+        {
+            string on = "off";
+            if (GameObject.Find(name + "/Switch On").GetComponent<Image>().enabled)
+            {
+                on = "on";
+            }
+            Console.WriteLine(name + ": " + on);
+        }
+    }
+
+    /// <summary>
+    /// Taps a character part's next or previous button and prints the character's sprites.
+    /// </summary>
+    private static void Part(string argument)
+    {
+        string[] words = argument.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length != 2)
+        {
+            Console.WriteLine("part NAME next|prev");
+            return;
+        }
+        if (Press(Capitalized(words[0]) + " " + Capitalized(words[1]) + " Button", 0))
+        {
+            string parts = "character:";
+            foreach (SpriteRenderer part in GameObject.Find("Player Character/Animator").GetComponentsInChildren<SpriteRenderer>())
+            {
+                parts += " " + part.sprite.name + ";";
+            }
+            Console.WriteLine(parts);
+        }
+    }
+
+    /// <summary>
+    /// Types the name into the name field (which shows its save button, as the field's edit call
+    /// in the scene would) and taps save.
+    /// </summary>
+    private static void Name(string text)
+    {
+        GameObject field = GameObject.Find("Name Input");
+        if (field == null)
+        {
+            Console.WriteLine("Name Input is not on screen");
+            return;
+        }
+        field.GetComponent<InputField>().text = text;
+        field.transform.parent.GetComponent<PlayerName>().SaveButton.gameObject.SetActive(true);
+        Press("Save Name Button", 0);
+        Console.WriteLine("name: " + field.GetComponent<InputField>().text);
+    }
+
+    #endregion
+
+    #region Status
+
+    /// <summary>
+    /// One line read from the game's state and labels.
+    /// </summary>
+    public static string Status()
+    {
+        UIManagerGame ui = UIManagerGame.instance;
+        string state = GameManager.currentUIState.ToString();
+        if (GameManager.IsDead)
+        {
+            state += ", game over";
+        }
+        if (Time.timeScale == 0)
+        {
+            state += ", paused";
+        }
+        string episode = GameInfo.SelectedEpisode.Name;
+        if (GameManager.SelectedEpisodeIndex == -1)
+        {
+            episode += " (random pick)";
+        }
+        string vehicle = GameInfo.SelectedVehicle.Name;
+        if (GameManager.SelectedVehicleIndex == -1)
+        {
+            vehicle += " (random pick)";
+        }
+        string trip = "-";
+        if (MeterTrip.instance != null)
+        {
+            trip = MeterTrip.instance.GetComponent<Text>().text;
+        }
+        string play = "off";
+        if (ui.playButton.interactable)
+        {
+            play = "on";
+        }
+
+        string boosters = string.Empty;
+        foreach (Transform icon in ui.boostersPanel)
+        {
+            boosters += " " + icon.GetComponentInChildren<Image>().sprite.name;
+        }
+        if (boosters != string.Empty)
+        {
+            boosters = " | boosters" + boosters;
+        }
+
+        return "[" + state + "] episode " + episode + ", vehicle " + vehicle + ", play button " + play
+            + " | trip " + trip + " m | health " + ui.healthText.text + boosters
+            + " | packs " + PlayerProgression.PacketCount + " (" + ui.totalPacks.text + "; " + ui.clockText.text.Replace("\n", " ") + ")"
+            + " | best " + GameInfo.SelectedEpisode.BestScore + " m";
+    }
+
+    /// <summary>
+    /// The hall of fame's rows that are showing, read from their labels.
+    /// </summary>
+    private static string HallOfFame()
+    {
+        string rows = "hall of fame:";
+        foreach (HallOfFameItem row in UnityEngine.Object.FindObjectOfType<HallOfFamePanel>().Rankings)
+        {
+            if (row.gameObject.activeInHierarchy && Label(row.transform, "Rank Text") != string.Empty)
+            {
+                rows += " " + Label(row.transform, "Rank Text") + ". " + Label(row.transform, "Name Text") + " " + Label(row.transform, "Score Text");
+                if (row.IsCurrentPlayer)
+                {
+                    rows += " (you)";
+                }
+                rows += ";";
+            }
+        }
+        return rows;
+    }
+
+    private static string Label(Transform parent, string path)
+    {
+        return parent.FindChild(path).GetComponent<Text>().text;
+    }
+
+    private static string Capitalized(string word)
+    {
+        if (word.Length == 0)
+        {
+            return word;
+        }
+        return word.Substring(0, 1).ToUpperInvariant() + word.Substring(1).ToLowerInvariant();
+    }
+
+    #endregion
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's HingeJoint2D.
+namespace UnityEngine
+{
+    public class HingeJoint2D : AnchoredJoint2D
+    {
+        public bool useMotor;
+        public bool useLimits;
+        public JointMotor2D motor;
+    }
+}

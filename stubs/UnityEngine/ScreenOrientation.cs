@@ -1,0 +1,11 @@
+// Stand-in for Unity's ScreenOrientation.
+namespace UnityEngine
+{
+    public enum ScreenOrientation
+    {
+        Unknown,
+        Portrait,
+        LandscapeLeft,
+        AutoRotation
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity UI's Image: a sprite on the UI.
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+}
