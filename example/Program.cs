@@ -18,7 +18,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME, episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, quit";
+    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME, episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, away, quit";
 
     /// <summary>
     /// The chassis rides this high above the road, on its tires.
@@ -88,6 +88,9 @@ public static class Program
                 case "quit":
                     Quit();
                     return false;
+                case "away":
+                    Away();
+                    break;
                 case "play":
                     Press("Play Button", 2f);
                     break;
@@ -208,6 +211,20 @@ public static class Program
     public static void Quit()
     {
         Host.Broadcast("OnApplicationQuit");
+    }
+
+    /// <summary>
+    /// The player leaves the app and comes back to it: the game gets OnApplicationPause(true) and
+    /// OnApplicationFocus(false), a frame later OnApplicationPause(false) and OnApplicationFocus(true).
+    /// </summary>
+    private static void Away()
+    {
+        Host.Broadcast("OnApplicationPause", true);
+        Host.Broadcast("OnApplicationFocus", false);
+        Step(1);
+        Host.Broadcast("OnApplicationPause", false);
+        Host.Broadcast("OnApplicationFocus", true);
+        Step(1);
     }
 
     #region Frames

@@ -22,10 +22,10 @@ public class BellariaUtils : ScriptableObject {
         if (deleteAll != delKey) {
             Debug.Log ("tyhjensin sun datat :---D");
             PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetString("DELETE_FLAG", delKey);
         }
 
         SerializablePlayerData savedData = LoadBOBPlayerData();
+        PlayerPrefs.SetString("DELETE_FLAG", delKey);
         PlayerProgression.Init(savedData);
     }
 
