@@ -462,21 +462,75 @@ public static class Program
     }
 
     /// <summary>
-    /// Taps the tab's button, opening the settings panel with its button first when it is closed.
+    /// Taps the tab's button, opening the settings panel with its button first when it is closed,
+    /// and prints the tabs shown and the cameras, and what the tab shows: the stats with the Play
+    /// Games switch and the player level, the version label, the NPC drivers beside the character.
     /// </summary>
     private static void Tab(string name)
     {
-        if (!UIManagerGame.instance.settingsPanel.activeInHierarchy && !Press("Settings Button", 0))
+        UIManagerGame ui = UIManagerGame.instance;
+        if (!ui.settingsPanel.activeInHierarchy && !Press("Settings Button", 0))
         {
             return;
         }
-        if (Press(Capitalized(name) + " Tab Button", 0) && Capitalized(name) == "Stats")
+        if (!Press(Capitalized(name) + " Tab Button", 0))
+        {
+            return;
+        }
+        string shown = "tabs shown:";
+        foreach (GameObject tab in ui.tabs)
+        {
+            if (tab.activeInHierarchy)
+            {
+                shown += " " + tab.name;
+            }
+        }
+        Camera character = CharacterSettings.instance.camera;
+        Console.WriteLine(shown + " | main camera " + OnOff(ui.mainCamera.enabled) + ", character camera " + OnOff(character.enabled)
+            + " (size " + character.orthographicSize.ToString(CultureInfo.InvariantCulture) + ")");
+        if (Capitalized(name) == "Stats")
         {
             StatsPanel stats = UnityEngine.Object.FindObjectOfType<StatsPanel>();
             Console.WriteLine("stats: driven " + stats.DistanceDrivenText.text + " m, jumped " + stats.DistanceJumpedText.text
                 + " m, flips " + stats.FlipsText.text + ", opened boxes " + stats.OpenedBoxesText.text
                 + ", longest jump " + stats.LongestJumpText.text + " m, play time " + stats.TotalPlayTimeText.text);
+            Console.WriteLine("play games: " + OnOff(GameObject.Find("Play Games Panel/Switch On").GetComponent<Image>().enabled)
+                + ", player level " + GameObject.Find("Level Panel/Level Text").GetComponent<Text>().text);
         }
+        if (Capitalized(name) == "Settings")
+        {
+            Console.WriteLine("switches: sfx " + OnOff(GameObject.Find("SFX Switch/Switch On").GetComponent<Image>().enabled)
+                + ", music " + OnOff(GameObject.Find("Music Switch/Switch On").GetComponent<Image>().enabled)
+                + " | version label: " + GameObject.Find("Version Text").GetComponent<Text>().text);
+        }
+        if (Capitalized(name) == "Character")
+        {
+            Console.WriteLine("character:" + Dress(GameObject.Find("Player Character/Animator").transform)
+                + " | name: " + GameObject.Find("Name Input").GetComponent<InputField>().text);
+            foreach (NPCCharacterSettings npc in UnityEngine.Object.FindObjectsOfType<NPCCharacterSettings>())
+            {
+                Console.WriteLine("NPC:" + Dress(npc.transform));
+            }
+        }
+    }
+
+    private static string OnOff(bool on)
+    {
+        if (on)
+        {
+            return "on";
+        }
+        return "off";
+    }
+
+    private static string Dress(Transform character)
+    {
+        string parts = string.Empty;
+        foreach (SpriteRenderer part in character.GetComponentsInChildren<SpriteRenderer>())
+        {
+            parts += " " + part.sprite.name + ";";
+        }
+        return parts;
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public static class SceneBuilder
     private static RectTransform packetContentPrefab;
     private static RectTransform boosterIconPrefab;
     private static RectTransform rewardItemPrefab;
+    private static GameObject npcCharacterPrefab;
 
     /// <summary>
     /// Registers the prefabs, the assets and scene 0 with the engine.
@@ -37,6 +38,7 @@ public static class SceneBuilder
         packetContentPrefab = Host.Asset(null, PacketContentPrefab().gameObject).GetComponent<RectTransform>();
         boosterIconPrefab = Host.Asset(null, BoosterIconPrefab().gameObject).GetComponent<RectTransform>();
         rewardItemPrefab = Host.Asset(null, Ui("Reward Item", null).gameObject).GetComponent<RectTransform>();
+        npcCharacterPrefab = Host.Asset(null, NPCCharacterPrefab());
 
         GameObject carPart = Host.Asset(null, new GameObject("Flying Car Part"));
         carPart.AddComponent<SpriteRenderer>();
@@ -111,8 +113,8 @@ public static class SceneBuilder
 
     /// <summary>
     /// An episode's level: the road generator with its noise layers, the pools the car's damage
-    /// draws from, and a prize box, a booster box and a toolbox with their parachutes along the
-    /// road (which starts at x 0, height 600).
+    /// draws from, a seat where an NPC driver is loaded, and a prize box, a booster box and a
+    /// toolbox with their parachutes along the road (which starts at x 0, height 600).
     /// </summary>
     private static GameObject LevelPrefab(Enums.Episode episode, GameObject carPart, GameObject wreckagePart, GameObject oil, GameObject windParticle)
     {
@@ -131,6 +133,7 @@ public static class SceneBuilder
         Node("FlyingCarPartsPool", level.transform).AddComponent<DynamicPool>().prefab = carPart;
         Node("FlyingWreckagePartsPool", level.transform).AddComponent<DynamicPool>().prefab = wreckagePart;
         Node("OilLeakPool", level.transform).AddComponent<DynamicPool>().prefab = oil;
+        Node("NPC Seat", level.transform).AddComponent<NPCCharacterLoader>().NPCCharacterPrefab = npcCharacterPrefab;
 
         Prizebox prizeBox = Box("Prize Box", 120, level.transform).AddComponent<Prizebox>();
         prizeBox.Parachute = Parachute(prizeBox.transform);
@@ -508,6 +511,39 @@ public static class SceneBuilder
     }
 
     /// <summary>
+    /// An NPC driver, dressed at random by its NPCCharacterSettings.
+    /// </summary>
+    private static GameObject NPCCharacterPrefab()
+    {
+        GameObject npc = new GameObject("NPC Character");
+        NPCCharacterSettings settings = npc.AddComponent<NPCCharacterSettings>();
+        settings.body = Sprite("Body", npc.transform);
+        settings.handBack = Sprite("Hand Back", npc.transform);
+        settings.handFront = Sprite("Hand Front", npc.transform);
+        settings.legBack = Sprite("Leg Back", npc.transform);
+        settings.legFront = Sprite("Leg Front", npc.transform);
+        settings.hair = Sprite("Hair", npc.transform);
+        settings.clothes = Sprite("Clothes", npc.transform);
+        settings.gloveBack = Sprite("Glove Back", npc.transform);
+        settings.gloveFront = Sprite("Glove Front", npc.transform);
+        settings.shoeBack = Sprite("Shoe Back", npc.transform);
+        settings.shoeFront = Sprite("Shoe Front", npc.transform);
+        settings.hat = Sprite("Hat", npc.transform);
+        settings.faceDecorations = Sprite("Face Decorations", npc.transform);
+
+        settings.DecorationSprites = Arts("npc face decoration", 3);
+        settings.HairSprites = Arts("npc hair", 3);
+        settings.HatSprites = Arts("npc hat", 3);
+        settings.BodySprites = Arts("npc body", 3);
+        settings.HandSprites = Arts("npc hand", 3);
+        settings.LegSprites = Arts("npc leg", 3);
+        settings.ClothesSprites = Arts("npc clothes", 3);
+        settings.GlovesSprites = Arts("npc gloves", 3);
+        settings.ShoeSprites = Arts("npc shoe", 3);
+        return npc;
+    }
+
+    /// <summary>
     /// An episode or vehicle swipe menu: a vertical ScrollRect whose content holds the partitions
     /// 100 units apart downward, the random pick first, then one select button for each episode
     /// or vehicle; the center marker is where the selected partition sits.
@@ -612,7 +648,7 @@ public static class SceneBuilder
 
     /// <summary>
     /// The settings panel: its tab buttons and the six tabs (Store, Character, Settings, Stats,
-    /// Help, Credits), and the Play Games panel the Stats tab opens.
+    /// Help, Credits), and the Play Games panel the Stats tab opens in it.
     /// </summary>
     private static void Settings(RectTransform menu, UIManagerGame ui, GameEvents events)
     {
@@ -649,6 +685,7 @@ public static class SceneBuilder
         // Settings
         ui.SFXSwitch = Switch("SFX Switch", ui.tabs[2].transform, events, "OnSFXButtonClick");
         ui.MusicSwitch = Switch("Music Switch", ui.tabs[2].transform, events, "OnMusicButtonClick");
+        Label("Version Text", ui.tabs[2].transform, string.Empty).gameObject.AddComponent<VersionNumber>();
 
         // Stats
         StatsPanel stats = ui.tabs[3].AddComponent<StatsPanel>();
@@ -659,7 +696,7 @@ public static class SceneBuilder
         stats.LongestJumpText = Label("Longest Jump Text", ui.tabs[3].transform, string.Empty);
         stats.TotalPlayTimeText = Label("Total Play Time Text", ui.tabs[3].transform, string.Empty);
 
-        RectTransform playGames = Ui("Play Games Panel", panel);
+        RectTransform playGames = Ui("Play Games Panel", ui.tabs[3].transform);
         PlayGamePanel playGamePanel = playGames.gameObject.AddComponent<PlayGamePanel>();
         playGamePanel.achievementsButton = Tap("Achievements Button", playGames, events, "OnGPGSAchievementsButtonClick");
         playGamePanel.leaderboardsButton = Tap("Leaderboards Button", playGames, events, "OnGPGSLeaderboardButtonClick");

@@ -71,7 +71,7 @@ public abstract class SoundManager : MonoBehaviour
 
     protected List<BellariaSound> allSounds = new List<BellariaSound>();
 
-    protected void Start()
+    protected void Awake()
     {
         // Load control states
         if (PlayerPrefs.GetString(MUSIC_ENABLED, "TRUE").Equals("TRUE"))
@@ -91,7 +91,10 @@ public abstract class SoundManager : MonoBehaviour
         {
             _sfxEnabled = false;
         }
+    }
 
+    protected void Start()
+    {
         LoadMusic();
         AddListeners();
     }
