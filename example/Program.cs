@@ -405,6 +405,24 @@ public static class Program
         Step(1);
         menu.EndDrag();
         Wait(0.5f);
+        Console.WriteLine(Choice(menu.partitions[n]));
+    }
+
+    /// <summary>
+    /// What a partition's select button shows: locked or not, its level and progress.
+    /// </summary>
+    private static string Choice(Transform partition)
+    {
+        if (partition.GetComponent<SelectButton>() == null)
+        {
+            return partition.name + ": random pick";
+        }
+        string locked = "unlocked";
+        if (partition.FindChild("Lock Icon").gameObject.activeSelf)
+        {
+            locked = "locked";
+        }
+        return partition.name + ": " + locked + ", level " + Label(partition, "Level Count Text") + ", progress " + Label(partition, "Progress Bar Text");
     }
 
     /// <summary>

@@ -510,11 +510,14 @@ public static class SceneBuilder
     /// <summary>
     /// An episode or vehicle swipe menu: a vertical ScrollRect whose content holds the partitions
     /// 100 units apart downward, the random pick first, then one select button for each episode
-    /// or vehicle; the center marker is where the selected partition sits.
+    /// or vehicle; the center marker is where the selected partition sits. The panel is scaled into
+    /// world units as a canvas scales its UI: the menu wraps a partition once it is more than 6 world
+    /// units (here 270 units) from the center, past half the ring, so a wrapped one stays put.
     /// </summary>
     private static GameObject SelectMenu(string name, RectTransform menu, bool episodes, int count)
     {
         RectTransform panel = Ui(name, menu);
+        panel.localScale = Vector3.one * (6f / 270f);
         ScrollRect scroll = panel.gameObject.AddComponent<ScrollRect>();
         scroll.horizontal = false;
         scroll.vertical = true;
