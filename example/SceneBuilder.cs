@@ -430,7 +430,8 @@ public static class SceneBuilder
         ui.packetButton.SetActive(false);
         ui.packetsSpot = Ui("Packets Spot", menu);
         ui.packetContentPrefab = packetContentPrefab;
-        Tap("Packets Close Button", menu, events, "OnPacketsCloseButtonClick");
+        Button close = Tap("Packets Close Button", menu, events, "OnPacketsCloseButtonClick");
+        close.onClick.AddPersistentListener(packet, "ResetPacket");
 
         ui.IANotification = Notification(menu);
         Settings(menu, ui, events);

@@ -92,7 +92,7 @@ public class PacketContent: MonoBehaviour
 				
 				float componentsCollected;
                 float componentsNeeded;
-                if( packet.PacketCode == Enums.CarPacketType.CarKey ){
+                if( packet.PacketCode == Enums.CarPacketType.CarUpdate ){
 				componentsCollected = PlayerProgression.Vehicles.Where(x => x.GetID() == packet.VehicleCode).FirstOrDefault().UILevel;
 				componentsNeeded = 99;
                    }else{
@@ -108,7 +108,7 @@ public class PacketContent: MonoBehaviour
 				this.progressBarAdd.sizeDelta = new Vector2((( componentsCollected + 1f ) / componentsNeeded) * PROGRESS_BAR_SIZE, this.progressBar.rect.height);
 				
 				
-				if( packet.PacketCode == Enums.CarPacketType.CarKey ){
+				if( packet.PacketCode == Enums.CarPacketType.CarUpdate ){
 					this.lockIcon.enabled = false;
 					icon.sprite = vehicleButton.enabledSprite;
 					levelCountText.text = PlayerProgression.Vehicles.Where(x => x.GetID() == packet.VehicleCode).FirstOrDefault().UILevel.ToString();
