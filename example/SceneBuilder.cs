@@ -413,6 +413,7 @@ public static class SceneBuilder
         Tap("Home Button", menu, events, "OnHomeButtonClick");
         Tap("Tap To Continue Button", menu, events, "OnTapToContinueButtonClick");
         Button restart = Tap("Restart Button", menu, events, "OnRestartButtonClick");
+        restart.onClick.AddPersistentListener(events, "OnExitButtonClick");
         restart.onClick.AddPersistentListener(events, "PlayButtonClick");
         Button exit = Tap("Exit Button", menu, events, "OnExitButtonClick");
         exit.onClick.AddPersistentListener(events, "OnHomeButtonClick");
