@@ -18,7 +18,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME, episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, quit";
+    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME [with PART], episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, quit";
 
     /// <summary>
     /// The chassis rides this high above the road, on its tires.
@@ -369,18 +369,36 @@ public static class Program
     }
 
     /// <summary>
-    /// The car's body enters the named object's trigger.
+    /// The car's body enters the named object's trigger; "NAME with PART" has that part of the car
+    /// (e.g. Prize Magnet) enter it instead, and prints how far the object is from the part then.
     /// </summary>
-    private static void Touch(string name)
+    private static void Touch(string argument)
     {
+        string[] words = argument.Split(new string[] { " with " }, 2, StringSplitOptions.None);
+        string name = words[0].Trim();
+        string part = "Body";
+        if (words.Length > 1)
+        {
+            part = words[1].Trim();
+        }
         GameObject target = GameObject.Find(name);
         if (target == null || Car.instance == null)
         {
             Console.WriteLine("no " + name + " in the scene");
             return;
         }
-        target.SendMessage("OnTriggerEnter2D", Car.instance.transform.FindChild("Body").GetComponent<Collider2D>());
+        Transform carPart = Car.instance.transform.FindChild(part);
+        if (carPart == null)
+        {
+            Console.WriteLine("no " + part + " on the car");
+            return;
+        }
+        target.SendMessage("OnTriggerEnter2D", carPart.GetComponent<Collider2D>());
         Step(1);
+        if (words.Length > 1)
+        {
+            Console.WriteLine(name + " is " + Vector3.Distance(target.transform.position, carPart.position).ToString("0.0", CultureInfo.InvariantCulture) + " from " + part);
+        }
     }
 
     /// <summary>

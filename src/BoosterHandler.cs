@@ -82,8 +82,8 @@ public class BoosterHandler : MonoBehaviour
             UIManagerGame.instance.disappearBooster(Enums.BoosterItems.BoosterOneShot);
             instance.CancelInvoke("BoosterDisabler");
         }
-        GameEvents.instance.UseStaticBoost(time);
         boosterShortTerm = true;
+        GameEvents.instance.UseStaticBoost(time);
         instance.Invoke("BoosterDisabler", time);
     }
 
