@@ -26,6 +26,8 @@ public static class Program
     private const float RIDE_HEIGHT = 1f;
     private const float GRAVITY = 9.81f;
 
+    private static readonly System.Collections.Generic.HashSet<Tire> tiresOnRoad = new System.Collections.Generic.HashSet<Tire>();
+
     public static int Main(string[] args)
     {
         string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".driving-game");
@@ -60,6 +62,7 @@ public static class Program
         Host.Reset(dataPath, typeof(GameInit).Assembly);
         Host.SetScreen(1280, 720);
         SceneBuilder.Register();
+        Host.Physics = CarPhysics;
         Host.LoadScene(0);
         Step(1);
         Console.WriteLine(Status());
@@ -213,15 +216,11 @@ public static class Program
     #region Frames
 
     /// <summary>
-    /// Runs frames, each followed by the host's physics for the car.
+    /// Runs frames; the host's physics for the car follows each fixed step (Host.Physics).
     /// </summary>
     public static void Step(int frames)
     {
-        for (int i = 0; i < frames; i++)
-        {
-            Host.Step(1);
-            CarPhysics();
-        }
+        Host.Step(frames);
     }
 
     public static void Wait(float seconds)
@@ -249,7 +248,7 @@ public static class Program
     /// road's terrain meeting its parts at the speed of that fall; below it, it is lifted onto it.
     /// A kinematic (stopped) car is left as it is.
     /// </summary>
-    private static void CarPhysics()
+    public static void CarPhysics()
     {
         Car car = Car.instance;
         if (car == null || car.transform.parent == null || car.GetComponent<Rigidbody2D>().isKinematic)
@@ -275,6 +274,33 @@ public static class Program
         if (fall > 0.05f)
         {
             Collide(car, road, Mathf.Sqrt(2 * GRAVITY * body.gravityScale * fall));
+        }
+        TouchRoad(root);
+    }
+
+    /// <summary>
+    /// The tires riding on the road: a tire whose rim comes onto the road under it gets
+    /// OnCollisionEnter2D from that road, once, as a contact begins; one that leaves it, none.
+    /// </summary>
+    private static void TouchRoad(Transform root)
+    {
+        foreach (Tire tire in root.GetComponentsInChildren<Tire>())
+        {
+            float roadHeight;
+            GameObject road = RoadUnder(tire.transform.position, out roadHeight);
+            bool touching = road != null && tire.transform.position.y - tire.GetComponent<CircleCollider2D>().radius - roadHeight < 0.25f;
+            if (touching && !tiresOnRoad.Contains(tire))
+            {
+                tire.SendMessage("OnCollisionEnter2D", new Collision2D(road, Vector2.zero, new ContactPoint2D(tire.transform.position)));
+            }
+            if (touching)
+            {
+                tiresOnRoad.Add(tire);
+            }
+            else
+            {
+                tiresOnRoad.Remove(tire);
+            }
         }
     }
 

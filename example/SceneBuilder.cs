@@ -441,6 +441,11 @@ public static class SceneBuilder
         ui.healthText = Label("Health Text", hud, "100");
         ui.hitForceText = Label("Hit Force Text", hud, string.Empty);
         Label("Trip Meter", hud, "0").gameObject.AddComponent<MeterTrip>();
+        RectTransform skijump = Ui("Skijump Meter", hud);
+        skijump.gameObject.AddComponent<Animator>();
+        SkijumpMeter jumpMeter = skijump.gameObject.AddComponent<SkijumpMeter>();
+        jumpMeter.currentScore = Label("Jump Text", skijump, "0");
+        jumpMeter.bestScore = Label("Best Jump Text", skijump, string.Empty);
         ui.boostersPanel = Ui("Boosters Panel", hud);
         ui.boostersPanel.sizeDelta = new Vector2(120, 20);
         ui.boosterPrefab = boosterIconPrefab;

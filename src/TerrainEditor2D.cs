@@ -2,10 +2,9 @@
  * The game's own builder of one road block. EccuGenerator makes each block with
  * InstantiateTerrain2D, hands it the episode's materials and cap settings, lays its vertices with
  * Startpoint, EmptyBlock or EndlessTerrain and then puts them into the block's EdgeCollider2D with
- * UpdateCollider. The vertices are one unit apart and every block begins one unit to the right of
- * the last vertex it is given, so the road's vertices run on in world space whatever the block
- * object's position; the vertices are kept in the block's local space, as the collider wants them.
- * Each block's collider holds only its own vertices, so the unit between two blocks has no line.
+ * UpdateCollider. The vertices are one unit apart and every block begins at the last vertex it is
+ * given, so the road runs on unbroken in world space whatever the block object's position; the
+ * vertices are kept in the block's local space, as the collider wants them.
  * Drawing the road and its cap is the engine's, so the materials and cap settings are only kept.
  */
 using UnityEngine;
@@ -72,6 +71,7 @@ public class TerrainEditor2D : MonoBehaviour
     public void EmptyBlock(Vector2 lastVertex)
     {
         vertices.Clear();
+        AddVertex(lastVertex);
         for (int i = 0; i < BLOCK_WIDTH; i++)
         {
             AddVertex(new Vector2(lastVertex.x + 1 + i, lastVertex.y));
@@ -87,6 +87,7 @@ public class TerrainEditor2D : MonoBehaviour
         Vector2[] verts = master.GetVerts(lastVertex.y);
 
         vertices.Clear();
+        AddVertex(lastVertex);
         for (int i = 0; i < verts.Length; i++)
         {
             AddVertex(new Vector2(lastVertex.x + 1 + i, verts[i].y));

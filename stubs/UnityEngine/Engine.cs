@@ -665,6 +665,8 @@ namespace UnityEngine
                 SendToAll("FixedUpdate", Updatable);
                 foreach (Rigidbody2D body in FindObjects(typeof(Rigidbody2D), false).Cast<Rigidbody2D>().ToArray())
                     body.Step(Time.fixedDeltaTime);
+                if (Host.Physics != null)
+                    Host.Physics();
                 Time.inFixedStep = false;
             }
             RunStarts();

@@ -38,6 +38,10 @@ namespace UnityEngine
             Engine.LoadScene(buildIndex);
         }
 
+        // The host's physics, run after each fixed step's bodies have moved, as Unity runs its
+        // physics (and sends its contacts) between FixedUpdate and Update.
+        public static Action Physics;
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
