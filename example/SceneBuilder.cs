@@ -43,6 +43,7 @@ public static class SceneBuilder
         GameObject wreckagePart = Host.Asset(null, new GameObject("Wreckage Part"));
         wreckagePart.AddComponent<SpriteRenderer>();
         wreckagePart.AddComponent<Rigidbody2D>();
+        wreckagePart.AddComponent<WreckagePart>().wreckageSpatter = false;
         GameObject oil = Host.Asset(null, OilPrefab());
         GameObject windParticle = Host.Asset(null, new GameObject("Wind Particle"));
         windParticle.AddComponent<ParticleSystem>();
