@@ -122,6 +122,34 @@ public class DamageTests : GameSession
         Assert.True(CarHealth.instance.Health < health - 3);
     }
 
+    /// <summary>
+    /// Holds the car's speed for the frames, as a slope or a flight would.
+    /// </summary>
+    static void Drive(float speed, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Car.instance.GetComponent<Rigidbody2D>().velocity = Vector2.right * speed;
+            Program.Step(1);
+        }
+    }
+
+    [Fact]
+    public void SevereHitTakesAWheelOffUnlessTheCarLandsOnBoth()
+    {
+        TireBreaker well = Part("Front Wheel Well").GetComponent<TireBreaker>();
+        CarInfo.frontTireLanded = true;
+        CarInfo.rearTireLanded = true;
+        Hit(70);
+        Assert.Equal(100 - 70 / 4f, well.Health);
+        Assert.NotNull(well.tire.transform.parent);
+        CarInfo.rearTireLanded = false;
+        Hit(70);
+        Assert.Equal(100 - 70 / 4f - 70, well.Health);
+        Assert.Null(well.tire.transform.parent);
+        Assert.False(CarInfo.FrontTireAlive);
+    }
+
     [Fact]
     public void HardHitLeaksOilThatCatchesFireAndTheMotorExplodes()
     {
@@ -129,27 +157,27 @@ public class DamageTests : GameSession
         Hit(35);
         Assert.InRange(motor.MotorHealth, 96, 97);
         Assert.True(motor.OilSmokeParticle.isPlaying);
-        Rigidbody2D body = Car.instance.GetComponent<Rigidbody2D>();
-        for (int i = 0; i < 200; i++)
-        {
-            body.velocity = Vector2.right * 5;
-            Program.Step(1);
-        }
+        Drive(5, 200);
         Assert.True(GameObject.Find("OilLeakPool").GetComponentsInChildren<OilSplashAndFire>().Length > 10);
         Assert.True(motor.Fireing);
         Assert.True(motor.OilFireParticle.isPlaying);
         Assert.True(Playing("event:/FX/Flames"));
+        Program.Step(2);
+        Assert.Contains(Object.FindObjectsOfType<OilSplashAndFire>(), o => o.fireParticle.isPlaying);
 
+        Rigidbody2D body = Car.instance.GetComponent<Rigidbody2D>();
         body.isKinematic = true;
         Car.instance.transform.parent.position += Vector3.up * 40;
-        for (int i = 0; i < 120; i++)
-        {
-            body.velocity = Vector2.right * 40;
-            Program.Step(1);
-        }
+        Drive(40, 120);
         Assert.False(motor.Fireing);
         Assert.False(Playing("event:/FX/Flames"));
         body.isKinematic = false;
+        Car.instance.transform.parent.position += Vector3.down * 40;
+        Drive(5, 200);
+        Assert.True(motor.Fireing);
+        CarHealth.instance.BreakWheels(200);
+        Program.Command("wait 0.2");
+        Assert.True(JointBreaker.instance.FrontTireJoint.connectedBody.transform.FindChild("SmallFire").GetComponent<ParticleSystem>().isPlaying);
 
         for (int i = 0; i < 10 && motor.MotorHealth > 0; i++)
             Hit(100);

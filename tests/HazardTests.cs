@@ -57,6 +57,12 @@ public class HazardTests : GameSession
             CircleCollider2D area = go.AddComponent<CircleCollider2D>();
             area.isTrigger = true;
             area.enabled = false;
+            BrokenPartDispenser parts = go.AddComponent<BrokenPartDispenser>();
+            for (int i = 0; i < 3; i++)
+            {
+                parts.PartVariations[i] = new BrokenPartDispenser.Row();
+                parts.PartVariations[i].hitForceLimit = 2 * i;
+            }
             tornado = go.AddComponent<Tornado>();
             tornado.CarrotToCatchPrefab = carrot;
             tornado.CarrotSpeed = 20;
@@ -73,6 +79,7 @@ public class HazardTests : GameSession
         tornado.SendMessage("OnTriggerStay2D", Body);
         Program.Command("wait 0.1");
         Assert.True(Vital("Hood") < 100);
+        Assert.NotNull(GameObject.Find("FlyingCarPartsPool").GetComponentInChildren<SpriteRenderer>());
         Assert.True(Car.instance.transform.FindChild("Front Wheel Well").GetComponent<TireBreaker>().Health < 100);
     }
 
@@ -140,10 +147,8 @@ public class HazardTests : GameSession
         Assert.Equal(1.05f, ball.transform.localScale.x, 3);
         Assert.True(ball.GetComponent<Rigidbody2D>().mass > 60);
 
-        ball.transform.parent.SendMessage("OnTriggerEnter2D", Body);
-        Assert.False(ball.GetComponent<Rigidbody2D>().isKinematic);
-
         ball.SendMessage("OnCollisionEnter2D", new Collision2D(Car.instance.gameObject, Vector2.left * 60));
+        Assert.False(ball.GetComponent<Rigidbody2D>().isKinematic);
         Assert.Equal(1.05f / 1.7f, ball.transform.localScale.x, 3);
         Assert.Equal(60, ball.GetComponent<Rigidbody2D>().mass);
         Assert.Equal(2, ball.transform.parent.GetComponentsInChildren<snowball>().Length);
@@ -154,7 +159,10 @@ public class HazardTests : GameSession
             ball.SendMessage("OnCollisionEnter2D", new Collision2D(Road(), Vector2.down * 5));
         Program.Command("wait 2.5");
         Assert.True(ball == null);
-        Assert.Single(Object.FindObjectsOfType<snowball>());
+        snowball rest = Assert.Single(Object.FindObjectsOfType<snowball>());
+        rest.GetComponent<Rigidbody2D>().isKinematic = true;
+        rest.transform.parent.SendMessage("OnTriggerEnter2D", Body);
+        Assert.False(rest.GetComponent<Rigidbody2D>().isKinematic);
     }
 
     [Fact]
@@ -242,6 +250,15 @@ public class HazardTests : GameSession
         Program.Command("wait 0.5");
         Assert.Equal(6, flame.startSize, 3);
         Assert.Equal(5, fire.flames.transform.FindChild("Smoke").GetComponent<ParticleSystem>().startSize, 3);
+
+        GameObject water = new GameObject("Water");
+        water.tag = "water";
+        water.AddComponent<BoxCollider2D>();
+        fire.flameHealth = 0;
+        fire.SendMessage("OnTriggerExit2D", water.GetComponent<Collider2D>());
+        Assert.False(fire.flames.activeSelf);
+        Assert.False(fire.GetComponent<Collider2D>().enabled);
+        Assert.Contains("Kill", fire.GetComponentInChildren<Animator>().Triggers);
     }
 
     [Fact]
