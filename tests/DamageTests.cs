@@ -18,7 +18,7 @@ public class DamageTests : GameSession
         return Car.instance.transform.FindChild(path);
     }
 
-    static int Active(string pool)
+    static int Pieces(string pool)
     {
         return GameObject.Find(pool).GetComponentsInChildren<Transform>().Count(t => t.parent == GameObject.Find(pool).transform);
     }
@@ -50,7 +50,9 @@ public class DamageTests : GameSession
     {
         CarPartsBreaker hood = Part("Hood").GetComponent<CarPartsBreaker>();
         HingeJoint2D joint = hood.gameObject.AddComponent<HingeJoint2D>();
-        joint.connectedBody = Part("Roof").gameObject.AddComponent<Rigidbody2D>();
+        GameObject bumper = new GameObject("Bumper");
+        bumper.transform.SetParent(Car.instance.transform, false);
+        joint.connectedBody = bumper.AddComponent<Rigidbody2D>();
         joint.useMotor = true;
         hood.LoosingJoint = joint;
         hood.JointReleaseLimit = 20;
@@ -59,7 +61,7 @@ public class DamageTests : GameSession
         Hit(40);
         Assert.InRange(hood.Health, 61, 63);
         Assert.Equal("Hood 75", hood.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.True(Active("FlyingCarPartsPool") > 0);
+        Assert.True(Pieces("FlyingCarPartsPool") > 0);
         Assert.False(joint.useMotor);
         Assert.True(joint.enabled);
         Assert.Equal("100", UIManagerGame.instance.healthText.text);
@@ -77,6 +79,7 @@ public class DamageTests : GameSession
         Assert.Equal(0, hood.Health);
         Assert.False(hood.GetComponent<SpriteRenderer>().enabled);
         Assert.False(joint.enabled);
+        Assert.Null(bumper.transform.parent);
         Assert.Equal(30, CarHealth.instance.Health);
     }
 
