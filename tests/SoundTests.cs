@@ -97,6 +97,46 @@ public class SoundTests : GameSession
     }
 
     [Fact]
+    public void ScreechScrapeAndWindSound()
+    {
+        Program.Command("play");
+        Program.Command("wait 1");
+        Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/FX/Wind"));
+        Assert.False(Event("event:/FX/TyreScreech").paused);
+        GameObject body = Car.instance.transform.FindChild("Body").gameObject;
+        Collision2D road = new Collision2D(GameObject.FindGameObjectWithTag("terrain"), Vector2.zero, new ContactPoint2D(body.transform.position));
+        body.SendMessage("OnCollisionStay2D", road);
+        Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/FX/MetalScrape"));
+        Assert.True(Value("event:/FX/MetalScrape", "speed") > 0);
+        body.SendMessage("OnCollisionExit2D", road);
+        Assert.Equal(PLAYBACK_STATE.STOPPING, State("event:/FX/MetalScrape"));
+
+        Program.Command("brake");
+        Program.Command("wait 1");
+        Assert.True(Event("event:/FX/TyreScreech").paused);
+    }
+
+    [Fact]
+    public void GiftCopterAndPointCountSound()
+    {
+        PlayerProgression.PacketCount = 5;
+        Program.Command("packets");
+        Program.Command("open");
+        Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/FX/PrizeTadaa"));
+        Program.Command("close");
+        Program.Command("play");
+        BoosterHandler.flyToMoon(2);
+        Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/FX/Copter"));
+        Program.Command("wait 3");
+        Assert.Equal(PLAYBACK_STATE.STOPPED, State("event:/FX/Copter"));
+        for (int i = 0; i < 10 && !GameManager.IsDead; i++)
+            Program.Command("hit 70");
+        GameObject.Find("Tap To Continue Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Program.Command("wait 1");
+        Assert.NotEqual(PLAYBACK_STATE.STOPPED, State("event:/FX/PointCount"));
+    }
+
+    [Fact]
     public void NothingPlaysWithSfxOff()
     {
         Program.Command("tab Settings");
