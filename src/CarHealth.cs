@@ -178,6 +178,7 @@ public class CarHealth : MonoBehaviour
 
             UIManagerGame.instance.UpdateHealthText(health, hitForce);
             AnimationManager.instance.PlayGetHit(hitForce);
+            printtaa();
         }
     }
 

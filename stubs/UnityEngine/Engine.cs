@@ -672,7 +672,9 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines();
             SendToAll("LateUpdate", Updatable);
+            Host.GUITexts.Clear();
             SendToAll("OnGUI", mb => mb.isActiveAndEnabled);
+            Host.GUIClick = null;
             foreach (KeyValuePair<Object, float> d in destroys.ToArray())
                 if (d.Value <= Time.time)
                 {

@@ -11,6 +11,10 @@ namespace UnityEngine
         public static HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
         public static bool MouseDown;
         public static Vector3 MousePosition;
+        // The texts the game's OnGUI drew in the last frame, and the label of the GUI button the
+        // player clicks in the next one.
+        public static List<string> GUITexts = new List<string>();
+        public static string GUIClick;
 
         public static void RegisterScene(int buildIndex, Action build)
         {
