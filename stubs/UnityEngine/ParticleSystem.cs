@@ -1,4 +1,4 @@
-// Stand-in for Unity's ParticleSystem: playing or not, and its settings (no particles are drawn).
+// Stand-in for Unity's ParticleSystem: playing or not, its playback time and its settings (no particles are drawn).
 using System;
 
 namespace UnityEngine
@@ -10,6 +10,7 @@ namespace UnityEngine
         public float startLifetime = 5f;
         public float emissionRate = 10f;
         [NonSerialized] bool playing;
+        [NonSerialized] public float time;
 
         public bool isPlaying
         {
@@ -26,8 +27,12 @@ namespace UnityEngine
             playing = false;
         }
 
+        /// <summary>
+        /// Moves the playback time on by t (from 0 when restart).
+        /// </summary>
         public void Simulate(float t, bool withChildren, bool restart)
         {
+            time = restart ? t : time + t;
         }
     }
 }
