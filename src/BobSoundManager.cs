@@ -72,7 +72,6 @@ public class BobSoundManager : SoundManager
 
 	protected void LoadSFX(){
 		SelectEngineSound(Car.instance.EngineSoundAsset, carMaxSpeed);
-		engine = new Bellaria.FMOD.BellariaSound(EngineSoundAsset,"rpm",true);
 		wind = new Bellaria.FMOD.BellariaSound(WindOfChangeAsset,true,"car_angle","force");
 		metalImpact = new Bellaria.FMOD.BellariaSound(MetalImpactAsset);
 		landingBoost = new Bellaria.FMOD.BellariaSound(BoostAsset);

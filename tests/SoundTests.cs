@@ -64,6 +64,7 @@ public class SoundTests : GameSession
     {
         Program.Command("play");
         string path = Car.instance.EngineSoundAsset.path;
+        Assert.Single(FMOD_StudioSystem.instance.events, e => e.path.StartsWith("event:/Engines/") && !e.released);
         Assert.Equal(PLAYBACK_STATE.PLAYING, State(path));
         Program.Command("wait 1");
         float slow = Value(path, "rpm");
