@@ -118,7 +118,7 @@ public class SoundTests : GameSession
     }
 
     [Fact]
-    public void GiftCopterAndPointCountSound()
+    public void GiftCopterBoostAndPointCountSound()
     {
         PlayerProgression.PacketCount = 5;
         Program.Command("packets");
@@ -130,11 +130,26 @@ public class SoundTests : GameSession
         Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/FX/Copter"));
         Program.Command("wait 3");
         Assert.Equal(PLAYBACK_STATE.STOPPED, State("event:/FX/Copter"));
+        BoosterHandler.Booster(3);
+        BoosterHandler.Booster(3);
+        Assert.Equal(1, Shots("event:/FX/Boost"));
         for (int i = 0; i < 10 && !GameManager.IsDead; i++)
             Program.Command("hit 70");
         GameObject.Find("Tap To Continue Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Program.Command("wait 1");
         Assert.NotEqual(PLAYBACK_STATE.STOPPED, State("event:/FX/PointCount"));
+    }
+
+    [Fact]
+    public void RallyCarsTurboBlowsOffWhenBrakingFast()
+    {
+        PlayerProgression.Vehicles.First(v => v.GetID() == Enums.Vehicle.Fourth).PacketCount = 30;
+        Program.Command("vehicle 4");
+        Program.Command("play");
+        Program.Command("wait 1");
+        Assert.NotEqual(PLAYBACK_STATE.PLAYING, State("event:/FX/TurboPffft"));
+        Program.Command("brake");
+        Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/FX/TurboPffft"));
     }
 
     [Fact]
