@@ -18,7 +18,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME, episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, quit";
+    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME, episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, sounds, quit";
 
     /// <summary>
     /// The chassis rides this high above the road, on its tires.
@@ -182,6 +182,9 @@ public static class Program
                     {
                         Console.WriteLine("help page " + UIManagerGame.instance.helpPageNumberText.text);
                     }
+                    break;
+                case "sounds":
+                    Sounds();
                     break;
                 default:
                     Console.WriteLine("commands: " + COMMANDS);
@@ -533,6 +536,32 @@ public static class Program
         field.transform.parent.GetComponent<PlayerName>().SaveButton.gameObject.SetActive(true);
         Press("Save Name Button", 0);
         Console.WriteLine("name: " + field.GetComponent<InputField>().text);
+    }
+
+    /// <summary>
+    /// Prints the sound events playing (with their parameters) and the one-shots played so far.
+    /// </summary>
+    private static void Sounds()
+    {
+        string playing = "sounds playing:";
+        foreach (FMOD.Studio.EventInstance sound in FMOD_StudioSystem.instance.events)
+        {
+            FMOD.Studio.PLAYBACK_STATE state;
+            sound.getPlaybackState(out state);
+            if (state == FMOD.Studio.PLAYBACK_STATE.PLAYING && !sound.paused && !sound.released)
+            {
+                playing += " " + sound.path;
+                foreach (System.Collections.Generic.KeyValuePair<string, FMOD.Studio.ParameterInstance> parameter in sound.Parameters)
+                {
+                    float value;
+                    parameter.Value.getValue(out value);
+                    playing += " " + parameter.Key + "=" + value.ToString("F2", CultureInfo.InvariantCulture);
+                }
+                playing += ";";
+            }
+        }
+        Console.WriteLine(playing);
+        Console.WriteLine("one-shots: " + string.Join(", ", FMOD_StudioSystem.instance.oneShots));
     }
 
     #endregion

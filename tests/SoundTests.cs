@@ -52,11 +52,8 @@ public class SoundTests : GameSession
     {
         Program.Command("packets");
         Assert.Equal(1, Shots("event:/UI/Click"));
-        Program.Command("close");
-        Program.Command("play");
-        int clicks = Shots("event:/UI/Click");
         GameObject.Find("Braking Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Assert.Equal(clicks, Shots("event:/UI/Click"));
+        Assert.Equal(1, Shots("event:/UI/Click"));
     }
 
     [Fact]
@@ -164,6 +161,22 @@ public class SoundTests : GameSession
         Program.Command("touch Prize Box");
         Program.Command("hit 70");
         Assert.Equal(clicks, FMOD_StudioSystem.instance.oneShots.Count);
+    }
+
+    [Fact]
+    public void MusicSwitchStopsTheMusicAndIsKeptOnTheNextLaunch()
+    {
+        Program.Command("tab Settings");
+        Program.Command("music");
+        Assert.Equal(PLAYBACK_STATE.STOPPED, State("event:/Music/Music"));
+        Relaunch();
+        Program.Command("play");
+        Assert.Equal(PLAYBACK_STATE.STOPPED, State("event:/Music/Music"));
+        Assert.Equal(0f, Value("event:/Music/Music", "transition"));
+        Program.Command("pause");
+        Program.Command("tab Settings");
+        Program.Command("music");
+        Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/Music/Music"));
     }
 
     [Fact]

@@ -20,6 +20,14 @@ namespace FMOD.Studio
 
         public bool paused { get; private set; }
 
+        /// <summary>
+        /// The event's parameters by name, for the host to show.
+        /// </summary>
+        public IDictionary<string, ParameterInstance> Parameters
+        {
+            get { return parameters; }
+        }
+
         public bool released { get; private set; }
 
         public void start()
