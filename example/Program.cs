@@ -63,6 +63,7 @@ public static class Program
         Host.LoadScene(0);
         Step(1);
         Console.WriteLine(Status());
+        GuiScreen();
     }
 
     /// <summary>
@@ -202,6 +203,7 @@ public static class Program
         }
 
         Console.WriteLine(Status());
+        GuiScreen();
         return true;
     }
 
@@ -618,6 +620,17 @@ public static class Program
             + " | trip " + trip + " m | health " + ui.healthText.text + boosters
             + " | packs " + PlayerProgression.PacketCount + " (" + ui.totalPacks.text + "; " + ui.clockText.text.Replace("\n", " ") + ")"
             + " | best " + GameInfo.SelectedEpisode.BestScore + " m";
+    }
+
+    /// <summary>
+    /// Prints what the game's OnGUI drew in the last frame (the error screen), if anything.
+    /// </summary>
+    private static void GuiScreen()
+    {
+        if (Host.GUITexts.Count > 0)
+        {
+            Console.WriteLine("on screen: " + string.Join(" | ", Host.GUITexts).Replace("\n", " "));
+        }
     }
 
     /// <summary>

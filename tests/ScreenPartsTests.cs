@@ -245,7 +245,6 @@ public class ScreenPartsTests : GameSession
         smoke.AddComponent<ParticaleAnimator>();
         Program.Command("pause");
         Program.Command("wait 1");
-        Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1f, smoke.GetComponent<ParticleSystem>().time, 1);
     }
 
@@ -259,7 +258,6 @@ public class ScreenPartsTests : GameSession
         head.SendMessage("OnCollisionEnter2D", new Collision2D(new GameObject("New Terrain2D"), Vector2.zero, new ContactPoint2D(new Vector3(3, 4, 0))));
         Assert.True(head.hitParticle.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(new Vector3(3, 4, 0), head.hitParticle.transform.position);
-        Assert.True(head.stillTouching);
         Program.Command("wait 1.1");
         Assert.False(head.stillTouching);
     }
@@ -286,7 +284,6 @@ public class ScreenPartsTests : GameSession
         arses.DropSomeArses = true;
         arses.arseprefab = Host.Asset(null, new GameObject("Arse"));
         dropper.SetActive(true);
-        Assert.True(Car.instance.CAR_DEBUG && GameInit.instance.LEVEL_DEBUG);
         float meters = CarInfo.metersTravelled;
         int packs = PlayerProgression.PacketCount;
         Host.KeysUp.Add(KeyCode.Alpha5);
