@@ -18,7 +18,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME [with PART], episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, away, quit";
+    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME [with PART], episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, sounds, away, quit";
 
     /// <summary>
     /// The chassis rides this high above the road, on its tires.
@@ -66,6 +66,7 @@ public static class Program
         Host.LoadScene(0);
         Step(1);
         Console.WriteLine(Status());
+        GuiScreen();
     }
 
     /// <summary>
@@ -189,6 +190,9 @@ public static class Program
                         Console.WriteLine("help page " + UIManagerGame.instance.helpPageNumberText.text);
                     }
                     break;
+                case "sounds":
+                    Sounds();
+                    break;
                 default:
                     Console.WriteLine("commands: " + COMMANDS);
                     return true;
@@ -205,6 +209,7 @@ public static class Program
         }
 
         Console.WriteLine(Status());
+        GuiScreen();
         return true;
     }
 
@@ -668,6 +673,32 @@ public static class Program
         Console.WriteLine("name: " + field.GetComponent<InputField>().text);
     }
 
+    /// <summary>
+    /// Prints the sound events playing (with their parameters) and the one-shots played so far.
+    /// </summary>
+    private static void Sounds()
+    {
+        string playing = "sounds playing:";
+        foreach (FMOD.Studio.EventInstance sound in FMOD_StudioSystem.instance.events)
+        {
+            FMOD.Studio.PLAYBACK_STATE state;
+            sound.getPlaybackState(out state);
+            if (state == FMOD.Studio.PLAYBACK_STATE.PLAYING && !sound.paused && !sound.released)
+            {
+                playing += " " + sound.path;
+                foreach (System.Collections.Generic.KeyValuePair<string, FMOD.Studio.ParameterInstance> parameter in sound.Parameters)
+                {
+                    float value;
+                    parameter.Value.getValue(out value);
+                    playing += " " + parameter.Key + "=" + value.ToString("F2", CultureInfo.InvariantCulture);
+                }
+                playing += ";";
+            }
+        }
+        Console.WriteLine(playing);
+        Console.WriteLine("one-shots: " + string.Join(", ", FMOD_StudioSystem.instance.oneShots));
+    }
+
     #endregion
 
     #region Status
@@ -722,6 +753,17 @@ public static class Program
             + " | trip " + trip + " m | health " + ui.healthText.text + boosters
             + " | packs " + PlayerProgression.PacketCount + " (" + ui.totalPacks.text + "; " + ui.clockText.text.Replace("\n", " ") + ")"
             + " | best " + GameInfo.SelectedEpisode.BestScore + " m";
+    }
+
+    /// <summary>
+    /// Prints what the game's OnGUI drew in the last frame (the error screen), if anything.
+    /// </summary>
+    private static void GuiScreen()
+    {
+        if (Host.GUITexts.Count > 0)
+        {
+            Console.WriteLine("on screen: " + string.Join(" | ", Host.GUITexts).Replace("\n", " "));
+        }
     }
 
     /// <summary>
