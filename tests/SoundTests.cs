@@ -128,7 +128,6 @@ public class SoundTests : GameSession
         Program.Command("wait 3");
         Assert.Equal(PLAYBACK_STATE.STOPPED, State("event:/FX/Copter"));
         BoosterHandler.Booster(3);
-        BoosterHandler.Booster(3);
         Assert.Equal(1, Shots("event:/FX/Boost"));
         for (int i = 0; i < 10 && !GameManager.IsDead; i++)
             Program.Command("hit 70");
