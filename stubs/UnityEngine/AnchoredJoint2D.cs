@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public Vector2 anchor;
         public Vector2 connectedAnchor;
-        public bool autoConfigureConnectedAnchor;
     }
 }

@@ -24,11 +24,6 @@ namespace UnityEngine
             Parameters[name] = value;
         }
 
-        public void SetInteger(string name, int value)
-        {
-            Parameters[name] = value;
-        }
-
         public bool GetBool(string name)
         {
             object v;

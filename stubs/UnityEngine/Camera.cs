@@ -42,10 +42,5 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
     }
 }

@@ -7,11 +7,6 @@ namespace UnityEngine
         public Vector2 offset;
         public bool isTrigger;
 
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody2D>(); }
-        }
-
         public Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }

@@ -10,11 +10,6 @@ namespace UnityEngine
             Write(message, LogType.Log, string.Empty);
         }
 
-        public static void LogWarning(object message)
-        {
-            Write(message, LogType.Warning, string.Empty);
-        }
-
         public static void LogError(object message)
         {
             Write(message, LogType.Error, Environment.StackTrace);

@@ -512,11 +512,6 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.target == (Object)target && (method == null || e.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(e => e.target == (Object)target && e.method == method);
-        }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             Coroutine co = new Coroutine();

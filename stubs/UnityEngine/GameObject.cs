@@ -67,8 +67,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value)
         {
             if (value == activeSelfValue)
@@ -234,11 +232,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class HingeJoint2D : AnchoredJoint2D
     {
         public bool useMotor;
-        public bool useLimits;
         public JointMotor2D motor;
     }
 }

@@ -4,7 +4,5 @@ namespace UnityEngine
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
-        public float breakForce = Mathf.Infinity;
-        public float breakTorque = Mathf.Infinity;
     }
 }

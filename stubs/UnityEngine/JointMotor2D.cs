@@ -7,6 +7,5 @@ namespace UnityEngine
     public struct JointMotor2D
     {
         public float motorSpeed;
-        public float maxMotorTorque;
     }
 }

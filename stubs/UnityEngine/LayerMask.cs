@@ -6,21 +6,16 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        public static string[] LayerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        static string[] LayerNames = { "Default", "TransparentFX", "Ignore Raycast" };
 
         public int value;
-
-        public static int NameToLayer(string layerName)
-        {
-            return Array.IndexOf(LayerNames, layerName);
-        }
 
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;
             foreach (string n in layerNames)
             {
-                int layer = NameToLayer(n);
+                int layer = Array.IndexOf(LayerNames, n);
                 if (layer >= 0)
                     mask |= 1 << layer;
             }

@@ -4,6 +4,5 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Vector2 mainTextureScale = Vector2.one;
     }
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
 
         public static float Clamp(float value, float min, float max)

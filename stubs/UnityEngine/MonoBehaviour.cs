@@ -25,11 +25,6 @@ namespace UnityEngine
             Engine.CancelInvoke(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine, null);
@@ -54,11 +49,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             Engine.StopCoroutines(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, null, null);
         }
 
         public static void print(object message)

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public bool isKinematic;
-        public bool fixedAngle;
         public Vector2 centerOfMass;
 
         public Vector2 position
@@ -64,7 +63,7 @@ namespace UnityEngine
             velocity = velocity * (1f / (1f + drag * dt));
             angularVelocity = angularVelocity * (1f / (1f + angularDrag * dt));
             transform.position = transform.position + (Vector3)(velocity * dt);
-            if (!fixedAngle && angularVelocity != 0)
+            if (angularVelocity != 0)
                 transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation;
         }
     }

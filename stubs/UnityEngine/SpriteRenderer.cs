@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
 
         public override Bounds bounds
         {

@@ -34,11 +34,6 @@ namespace UnityEngine
             get { return scaledTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return unscaledClock; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return unscaledClock; }

@@ -111,14 +111,6 @@ namespace UnityEngine
             return Find(name);
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentValue)
-                if (t == other)
-                    return true;
-            return false;
-        }
-
         public Vector3 localPosition
         {
             get { return localPositionValue; }
@@ -166,12 +158,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotationValue.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
@@ -199,16 +185,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public void Translate(Vector3 translation)
         {
             Translate(translation, Space.Self);
@@ -224,32 +200,5 @@ namespace UnityEngine
             Translate(new Vector3(x, y, z));
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotationValue * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z));
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue == null)
-                return;
-            parentValue.children.Remove(this);
-            parentValue.children.Insert(Math.Min(index, parentValue.children.Count), this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentValue == null ? 0 : parentValue.children.IndexOf(this);
-        }
     }
 }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public class UnityEvent
     {
         public List<Object> PersistentTargets = new List<Object>();
