@@ -28,10 +28,11 @@ namespace UnityEngine
         static int building;
         static List<GameObject> built = new List<GameObject>();
         internal static int sceneToLoad = -1;
-        internal static int loadedScene = -1;
         static float fixedAccumulator;
         static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
+        // The scene's objects, destroyed, so that cached references to them compare equal to null;
+        // Host.Reset then sets the engine's state back to its start.
         internal static void Clear()
         {
             foreach (GameObject go in scene.ToArray())
@@ -40,19 +41,6 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     c.destroyed = true;
             }
-            scene.Clear();
-            sceneBuilders.Clear();
-            resources.Clear();
-            assets.Clear();
-            pendingStarts.Clear();
-            invokes.Clear();
-            coroutines.Clear();
-            destroys.Clear();
-            built.Clear();
-            building = 0;
-            sceneToLoad = -1;
-            loadedScene = -1;
-            fixedAccumulator = 0;
         }
 
         internal static IEnumerable<GameObject> SceneObjects()
@@ -371,7 +359,7 @@ namespace UnityEngine
                 clone.components.Add(copy);
                 map[c] = copy;
             }
-            AddToSceneQuietly(clone);
+            AddToScene(clone);
             foreach (Transform child in source.transform.children)
             {
                 GameObject childClone = CloneObjects(child.gameObject, map);
@@ -379,12 +367,6 @@ namespace UnityEngine
                 clone.transform.children.Add(childClone.transform);
             }
             return clone;
-        }
-
-        static void AddToSceneQuietly(GameObject go)
-        {
-            go.inScene = true;
-            scene.Add(go);
         }
 
         static IEnumerable<FieldInfo> SerializedFields(Type type)
@@ -691,7 +673,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keptOnLoad).ToArray())
                 DestroyNow(go);
-            loadedScene = index;
             Action builder;
             if (sceneBuilders.TryGetValue(index, out builder))
                 Build(builder);

@@ -164,9 +164,7 @@ namespace UnityEngine
 
         void CollectInChildren(Type type, bool includeInactive, List<Component> found)
         {
-            if (!includeInactive && !activeInHierarchy && !isAsset)
-                return;
-            if (!includeInactive && isAsset && !activeSelfValue)
+            if (!includeInactive && !(isAsset ? activeSelfValue : activeInHierarchy))
                 return;
             found.AddRange(GetComponents(type));
             foreach (Transform child in transformValue.children.ToArray())
