@@ -18,7 +18,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME [with PART], episode N, vehicle N, scores, packets, open, close, ad, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, sounds, away, quit";
+    private const string COMMANDS = "play, brake, release, wait SECONDS, pause, resume, home, continue, restart, exit, hit SPEED, touch NAME [with PART], episode N, vehicle N, scores, packets, open, close, ad, player, tab NAME (Store, Character, Settings, Stats, Help, Credits, Exit), sfx, music, randomizer, part NAME next|prev (Body, Face, Hair, Clothes, Hat), name TEXT, help next|prev, click LABEL, sounds, away, quit";
 
     /// <summary>
     /// The chassis rides this high above the road, on its tires.
@@ -99,12 +99,18 @@ public static class Program
                     Press("Play Button", 2f);
                     break;
                 case "brake":
-                    UnityEngine.Object.FindObjectOfType<TouchInput>().BrakeDown();
-                    Step(1);
+                    if (OnScreen("Braking Button"))
+                    {
+                        UnityEngine.Object.FindObjectOfType<TouchInput>().BrakeDown();
+                        Step(1);
+                    }
                     break;
                 case "release":
-                    UnityEngine.Object.FindObjectOfType<TouchInput>().BrakeUp();
-                    Step(1);
+                    if (OnScreen("Braking Button"))
+                    {
+                        UnityEngine.Object.FindObjectOfType<TouchInput>().BrakeUp();
+                        Step(1);
+                    }
                     break;
                 case "wait":
                     float seconds;
@@ -140,10 +146,16 @@ public static class Program
                         Console.WriteLine("hit SPEED");
                         return true;
                     }
-                    Hit(speed);
+                    if (RunOnScreen())
+                    {
+                        Hit(speed);
+                    }
                     break;
                 case "touch":
-                    Touch(argument);
+                    if (RunOnScreen())
+                    {
+                        Touch(argument);
+                    }
                     break;
                 case "episode":
                     Swipe(UIManagerGame.instance.episodesPanel, argument);
@@ -155,7 +167,7 @@ public static class Program
                     Scores();
                     break;
                 case "packets":
-                    Press("Packets Button", 0);
+                    Packets();
                     break;
                 case "open":
                     Open();
@@ -164,7 +176,13 @@ public static class Program
                     Press("Packets Close Button", 0);
                     break;
                 case "ad":
-                    Press("Ad Button", 0);
+                    Ad();
+                    break;
+                case "player":
+                    if (Press("Player Button", 0))
+                    {
+                        TabShown("Character");
+                    }
                     break;
                 case "tab":
                     Tab(argument);
@@ -190,6 +208,9 @@ public static class Program
                         Console.WriteLine("help page " + UIManagerGame.instance.helpPageNumberText.text);
                     }
                     break;
+                case "click":
+                    Click(argument);
+                    break;
                 case "sounds":
                     Sounds();
                     break;
@@ -200,12 +221,14 @@ public static class Program
         }
         catch (TargetInvocationException e)
         {
-            // what Unity does with an exception thrown in a button's call
+            // what Unity does with an exception thrown in a button's call: logs it and runs the frame
             Debug.LogException(e.InnerException);
+            Step(1);
         }
         catch (Exception e)
         {
             Debug.LogException(e);
+            Step(1);
         }
 
         Console.WriteLine(Status());
@@ -368,6 +391,57 @@ public static class Program
     #region Commands
 
     /// <summary>
+    /// The screen panel shown: the one that the menu animator's last screen trigger names, as its
+    /// clips would bring it in (none before the first).
+    /// </summary>
+    private static Transform Shown()
+    {
+        Transform shown = null;
+        foreach (string trigger in AnimationManager.instance.animMenu.Triggers)
+        {
+            if (SceneBuilder.Screens.ContainsKey(trigger))
+            {
+                shown = SceneBuilder.Screens[trigger];
+            }
+        }
+        return shown;
+    }
+
+    /// <summary>
+    /// Whether the object is on screen: active, on the panel shown.
+    /// </summary>
+    private static bool OnScreen(GameObject go)
+    {
+        Transform shown = Shown();
+        return go != null && go.activeInHierarchy && shown != null && go.transform.IsChildOf(shown);
+    }
+
+    private static bool OnScreen(string name)
+    {
+        if (!OnScreen(GameObject.Find(name)))
+        {
+            Console.WriteLine(name + " is not on screen");
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Whether the run, where the car meets the road and what lies on it, is on screen: behind the
+    /// HUD, and behind the game over screen while the wreck rolls on.
+    /// </summary>
+    private static bool RunOnScreen()
+    {
+        Transform shown = Shown();
+        if (shown == null || (shown != SceneBuilder.Screens["Off"] && shown != SceneBuilder.Screens["Gameover"]))
+        {
+            Console.WriteLine("the run is not on screen");
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>
     /// Taps the named button if it is on screen and enabled, then runs the frames for seconds.
     /// </summary>
     private static bool Press(string name, float seconds)
@@ -377,7 +451,7 @@ public static class Program
 
     private static bool Press(GameObject go, string name, float seconds)
     {
-        if (go == null || !go.activeInHierarchy || go.GetComponent<Button>() == null)
+        if (!OnScreen(go) || go.GetComponent<Button>() == null)
         {
             Console.WriteLine(name + " is not on screen");
             return false;
@@ -461,7 +535,7 @@ public static class Program
             Console.WriteLine("a partition from 0 (random) to " + (menu.partitions.Length - 1));
             return;
         }
-        if (!panel.activeInHierarchy)
+        if (!OnScreen(panel))
         {
             Console.WriteLine(panel.name + " is not on screen");
             return;
@@ -529,6 +603,43 @@ public static class Program
     }
 
     /// <summary>
+    /// Taps the packets button and prints what it opened: the packet screen, or the tab the game
+    /// showed instead.
+    /// </summary>
+    private static void Packets()
+    {
+        if (Press("Packets Button", 0))
+        {
+            GameObject packet = UIManagerGame.instance.packetButton;
+            if (OnScreen(packet))
+            {
+                Console.WriteLine("packet screen: " + packet.GetComponent<PacketButton>().packetsCountText.text + " packets to open");
+            }
+            else
+            {
+                TabShown("Store");
+            }
+        }
+    }
+
+    /// <summary>
+    /// Taps the ad button and prints the notification that the reward shows, and its items.
+    /// </summary>
+    private static void Ad()
+    {
+        InAppNotification notification = UIManagerGame.instance.IANotification.GetComponent<InAppNotification>();
+        if (Press("Ad Button", 0) && OnScreen(notification.gameObject))
+        {
+            string items = string.Empty;
+            foreach (Transform item in notification.itemSpot)
+            {
+                items += " " + item.name + ";";
+            }
+            Console.WriteLine("notification: " + notification.descriptionText.text.Replace("\n", " ") + " | items:" + items);
+        }
+    }
+
+    /// <summary>
     /// Taps the packet and prints what the newest content card shows.
     /// </summary>
     private static void Open()
@@ -546,21 +657,27 @@ public static class Program
     }
 
     /// <summary>
-    /// Taps the tab's button, opening the settings panel with its button first when it is closed,
-    /// and prints the tabs shown and the cameras, and what the tab shows: the stats with the Play
-    /// Games switch and the player level, the version label, the NPC drivers beside the character.
+    /// Taps the tab's button, opening the settings panel with its button first when it is closed.
     /// </summary>
     private static void Tab(string name)
     {
+        if (!OnScreen(UIManagerGame.instance.settingsPanel) && !Press("Settings Button", 0))
+        {
+            return;
+        }
+        if (Press(Capitalized(name) + " Tab Button", 0))
+        {
+            TabShown(name);
+        }
+    }
+
+    /// <summary>
+    /// Prints the tabs shown and the cameras, and what the tab shows: the stats with the Play Games
+    /// switch and the player level, the version label, the NPC drivers beside the character.
+    /// </summary>
+    private static void TabShown(string name)
+    {
         UIManagerGame ui = UIManagerGame.instance;
-        if (!ui.settingsPanel.activeInHierarchy && !Press("Settings Button", 0))
-        {
-            return;
-        }
-        if (!Press(Capitalized(name) + " Tab Button", 0))
-        {
-            return;
-        }
         string shown = "tabs shown:";
         foreach (GameObject tab in ui.tabs)
         {
@@ -662,7 +779,7 @@ public static class Program
     private static void Name(string text)
     {
         GameObject field = GameObject.Find("Name Input");
-        if (field == null)
+        if (!OnScreen(field))
         {
             Console.WriteLine("Name Input is not on screen");
             return;
@@ -671,6 +788,21 @@ public static class Program
         field.transform.parent.GetComponent<PlayerName>().SaveButton.gameObject.SetActive(true);
         Press("Save Name Button", 0);
         Console.WriteLine("name: " + field.GetComponent<InputField>().text);
+    }
+
+    /// <summary>
+    /// Clicks the OnGUI button with that label (the error screen's Close) if the last frame drew it;
+    /// the frame after the click draws what is left.
+    /// </summary>
+    private static void Click(string label)
+    {
+        if (!Host.GUITexts.Contains(label))
+        {
+            Console.WriteLine(label + " is not on screen");
+            return;
+        }
+        Host.GUIClick = label;
+        Step(2);
     }
 
     /// <summary>

@@ -21,6 +21,12 @@ public static class SceneBuilder
     private static GameObject npcCharacterPrefab;
 
     /// <summary>
+    /// The screen panel that each of the menu animator's screen triggers brings in, as its clips
+    /// would; the host shows the one that the last of them names.
+    /// </summary>
+    public static Dictionary<string, Transform> Screens = new Dictionary<string, Transform>();
+
+    /// <summary>
     /// Registers the prefabs, the assets and scene 0 with the engine.
     /// </summary>
     public static void Register()
@@ -398,51 +404,55 @@ public static class SceneBuilder
         menu.gameObject.AddComponent<Animator>();
 
         // main menu
-        ui.playButton = Tap("Play Button", menu, events, "PlayButtonClick");
-        Tap("Settings Button", menu, events, "OnMenuButtonClick");
-        Tap("Player Button", menu, events, "OnPlayerButtonClick");
-        ui.packetsButton = Tap("Packets Button", menu, events, "OnPacketsButtonClick");
-        ui.clockText = Label("Clock Text", menu, string.Empty);
-        ui.totalPacks = Label("Total Packs Text", menu, string.Empty);
-        Tap("Ad Button", menu, ads, "ShowVideoAd");
-        RectTransform levelPanel = Ui("Level Panel", menu);
+        RectTransform main = Panel("Main Menu", menu, "Intro", "BackToStart");
+        ui.playButton = Tap("Play Button", main, events, "PlayButtonClick");
+        Tap("Settings Button", main, events, "OnMenuButtonClick");
+        Tap("Player Button", main, events, "OnPlayerButtonClick");
+        ui.packetsButton = Tap("Packets Button", main, events, "OnPacketsButtonClick");
+        ui.clockText = Label("Clock Text", main, string.Empty);
+        ui.totalPacks = Label("Total Packs Text", main, string.Empty);
+        Tap("Ad Button", main, ads, "ShowVideoAd");
+        RectTransform levelPanel = Ui("Level Panel", main);
         levelPanel.gameObject.AddComponent<LevelPanel>().LevelText = Label("Level Text", levelPanel, "1");
 
-        ui.episodesPanel = SelectMenu("Episodes Panel", menu, true, 3);
-        ui.vehiclesPanel = SelectMenu("Vehicles Panel", menu, false, 4);
-        HallOfFame(menu);
+        ui.episodesPanel = SelectMenu("Episodes Panel", main, true, 3);
+        ui.vehiclesPanel = SelectMenu("Vehicles Panel", main, false, 4);
+        HallOfFame(main);
 
-        // pause, game over and results
-        Tap("Resume Button", menu, events, "OnResumeButtonClick");
-        Tap("Home Button", menu, events, "OnHomeButtonClick");
-        Tap("Tap To Continue Button", menu, events, "OnTapToContinueButtonClick");
-        Button restart = Tap("Restart Button", menu, events, "OnRestartButtonClick");
+        // pause, game over and results: tapping to continue brings the results in, from which
+        // restart plays again (in Menu state, so the new scene turns the menus off) and exit goes home
+        RectTransform pause = Panel("Pause Panel", menu, "Pause");
+        Tap("Resume Button", pause, events, "OnResumeButtonClick");
+        Tap("Home Button", pause, events, "OnHomeButtonClick");
+        Tap("Tap To Continue Button", Panel("Game Over Panel", menu, "Gameover"), events, "OnTapToContinueButtonClick");
+        ui.resultPanel = ResultPanel(menu);
+        Button restart = Tap("Restart Button", ui.resultPanel.transform, events, "OnRestartButtonClick");
         restart.onClick.AddPersistentListener(events, "OnExitButtonClick");
         restart.onClick.AddPersistentListener(events, "PlayButtonClick");
-        Button exit = Tap("Exit Button", menu, events, "OnExitButtonClick");
+        Button exit = Tap("Exit Button", ui.resultPanel.transform, events, "OnExitButtonClick");
         exit.onClick.AddPersistentListener(events, "OnHomeButtonClick");
-        ui.resultPanel = ResultPanel(menu);
         ui.VHSNoise = Ui("VHS Noise", menu).gameObject;
         ui.VHSNoise.SetActive(false);
 
         // packets
-        RectTransform packetButton = Ui("Packet Button", menu);
+        RectTransform packets = Panel("Packets Panel", menu, "Packets");
+        RectTransform packetButton = Ui("Packet Button", packets);
         packetButton.gameObject.AddComponent<Animator>();
         PacketButton packet = packetButton.gameObject.AddComponent<PacketButton>();
         packet.packetsCountText = Label("Packets Count Text", packetButton, "5");
         Tap(packetButton.gameObject, packet, "OpenPacket");
         ui.packetButton = packetButton.gameObject;
         ui.packetButton.SetActive(false);
-        ui.packetsSpot = Ui("Packets Spot", menu);
+        ui.packetsSpot = Ui("Packets Spot", packets);
         ui.packetContentPrefab = packetContentPrefab;
-        Button close = Tap("Packets Close Button", menu, events, "OnPacketsCloseButtonClick");
+        Button close = Tap("Packets Close Button", packets, events, "OnPacketsCloseButtonClick");
         close.onClick.AddPersistentListener(packet, "ResetPacket");
 
-        ui.IANotification = Notification(menu);
-        Settings(menu, ui, events);
+        ui.IANotification = Notification(main);
+        Settings(main, ui, events);
 
-        // the game's HUD
-        RectTransform hud = Ui("HUD", null);
+        // the game's HUD, there while loading and once the menus are off
+        RectTransform hud = Panel("HUD", null, "Loading", "Off");
         Tap("Pause Button", hud, events, "OnPauseButtonClick");
         ui.healthText = Label("Health Text", hud, "100");
         ui.hitForceText = Label("Hit Force Text", hud, string.Empty);
@@ -628,7 +638,7 @@ public static class SceneBuilder
 
     private static GameObject ResultPanel(RectTransform menu)
     {
-        RectTransform panel = Ui("Result Panel", menu);
+        RectTransform panel = Panel("Result Panel", menu, "Results");
         Label("Header Text", panel, string.Empty);
         Label("Last Score Count", panel, "0");
         Label("Best Score Count", panel, "0");
@@ -653,6 +663,7 @@ public static class SceneBuilder
         notification.itemSpot = Ui("Item Spot", panel);
         notification.items = new RectTransform[] { rewardItemPrefab, rewardItemPrefab, rewardItemPrefab, rewardItemPrefab };
         notification.ExitButton = Tap("Notification Exit Button", panel, null, null);
+        notification.ExitButton.onClick.AddListener(delegate { panel.gameObject.SetActive(false); });
         panel.gameObject.SetActive(false);
         return panel.gameObject;
     }
@@ -757,6 +768,19 @@ public static class SceneBuilder
     {
         GameObject go = Node(name, parent);
         return go.AddComponent<RectTransform>();
+    }
+
+    /// <summary>
+    /// A screen's panel, which the menu animator's triggers bring in.
+    /// </summary>
+    private static RectTransform Panel(string name, Transform parent, params string[] triggers)
+    {
+        RectTransform panel = Ui(name, parent);
+        foreach (string trigger in triggers)
+        {
+            Screens[trigger] = panel;
+        }
+        return panel;
     }
 
     private static Text Label(string name, Transform parent, string text)

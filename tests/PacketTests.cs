@@ -185,6 +185,9 @@ public class PacketTests : GameSession
         Assert.Contains("BackToStart", GameObject.Find("Menus/Animator").GetComponent<Animator>().Triggers);
 
         PlayerProgression.Statsit.OpenedPackets = 101;
+        PlayerProgression.PacketCount = 5;
+        PlayerProgression.LastPacketSession = DateTime.Now.AddMinutes(-11);
+        Program.Command("packets");
         Program.Command("close");
         Assert.True(PlayerProgression.Statsit.OpenedPacketsAchCompleted);
         Assert.Equal(5, GooglePlayManager.Instance.achievementSteps["Open100Boxes"]);
@@ -210,7 +213,7 @@ public class PacketTests : GameSession
         Assert.Equal(1, notification.itemSpot.childCount);
         Assert.True(Chartboost.hasRewardedVideo(CBLocation.Default));
 
-        notification.gameObject.SetActive(false);
+        notification.ExitButton.onClick.Invoke();
         Program.Step(1);
         PlayerProgression.LastPacketSession = DateTime.Now;
         Program.Command("ad");

@@ -125,6 +125,7 @@ public class PickupTests : GameSession
         for (int i = 0; i < 10 && !GameManager.IsDead; i++)
             Program.Command("hit 70");
 
+        Program.Command("continue");
         Program.Command("restart");
 
         Assert.Equal(new float[] { 1f, 1f, 0f }, new float[] { BoosterHandler.speedBoost, BoosterHandler.levelTripMultiplier, BoosterHandler.damageReducer });

@@ -262,6 +262,7 @@ public class ResultsTests : GameSession
         Program.Step(1);
         Car car = Car.instance;
 
+        Program.Command("continue");
         Tap("Restart Button");
 
         Assert.Equal(1, GameManager.FailCounter);
@@ -280,6 +281,7 @@ public class ResultsTests : GameSession
         Program.Command("wait 3");
         Assert.Equal(0.5f, Time.timeScale);
 
+        Program.Command("continue");
         Program.Command("exit");
         Program.Command("wait 1");
 

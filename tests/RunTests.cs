@@ -232,6 +232,7 @@ public class RunTests : GameSession
         Program.Step(3);
         Assert.True(Time.timeScale > 0 && Time.timeScale < 1);
 
+        Program.Command("pause");
         Program.Command("home");
         Assert.Equal(Enums.UIState.Menu, GameManager.currentUIState);
         Assert.Contains("BackToStart", Animator("Menus/Animator").Triggers);

@@ -173,6 +173,7 @@ public class SoundTests : GameSession
         Assert.Equal(PLAYBACK_STATE.STOPPED, State("event:/Music/Music"));
         Assert.Equal(0f, Value("event:/Music/Music", "transition"));
         Program.Command("pause");
+        Program.Command("home");
         Program.Command("tab Settings");
         Program.Command("music");
         Assert.Equal(PLAYBACK_STATE.PLAYING, State("event:/Music/Music"));

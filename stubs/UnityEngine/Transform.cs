@@ -82,6 +82,14 @@ namespace UnityEngine
             return children[index];
         }
 
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t.parentValue)
+                if (t == parent)
+                    return true;
+            return false;
+        }
+
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
