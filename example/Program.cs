@@ -11,6 +11,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -417,8 +418,12 @@ public static class Program
     }
 
     /// <summary>
-    /// The car's body enters the named object's trigger; "NAME with PART" has that part of the car
-    /// (e.g. Prize Magnet) enter it instead, and prints how far the object is from the part then.
+    /// The car's body meets the named object (a clone's name is enough) as the physics would
+    /// deliver it: a trigger gets OnTriggerEnter2D with the part's collider, a solid object its
+    /// OnCollisionEnter2D at the car's speed, each then OnTrigger/OnCollisionStay2D and, a frame
+    /// later, as the part passes on, Exit. "NAME with PART" has that part of the car (e.g. Prize
+    /// Magnet), or else the scene's object of that name (e.g. Water), meet it instead, and prints
+    /// how far the object is from the part then.
     /// </summary>
     private static void Touch(string argument)
     {
@@ -429,7 +434,7 @@ public static class Program
         {
             part = words[1].Trim();
         }
-        GameObject target = GameObject.Find(name);
+        GameObject target = Find(name);
         if (target == null || Car.instance == null)
         {
             Console.WriteLine("no " + name + " in the scene");
@@ -438,15 +443,99 @@ public static class Program
         Transform carPart = Car.instance.transform.FindChild(part);
         if (carPart == null)
         {
+            carPart = Car.instance.transform.root.FindChild(part);
+        }
+        if (carPart == null && Find(part) != null)
+        {
+            carPart = Find(part).transform;
+        }
+        if (carPart == null)
+        {
             Console.WriteLine("no " + part + " on the car");
             return;
         }
-        target.SendMessage("OnTriggerEnter2D", carPart.GetComponent<Collider2D>());
+        Collider2D partCollider = carPart.GetComponent<Collider2D>();
+        Collider2D targetCollider = target.GetComponentInChildren<Collider2D>();
+        if (partCollider == null || !partCollider.enabled)
+        {
+            Console.WriteLine("no collider on " + part);
+            return;
+        }
+        if (targetCollider == null || !targetCollider.enabled)
+        {
+            Console.WriteLine("no collider on " + name);
+            return;
+        }
+
+        string contact = "Trigger";
+        object other = partCollider;
+        if (!partCollider.isTrigger && !targetCollider.isTrigger)
+        {
+            Rigidbody2D mover = carPart.GetComponentInParent<Rigidbody2D>();
+            Vector2 speed = Vector2.zero;
+            if (mover != null)
+            {
+                speed = mover.velocity;
+            }
+            if (targetCollider.GetComponentInParent<Rigidbody2D>() != null)
+            {
+                speed -= targetCollider.GetComponentInParent<Rigidbody2D>().velocity;
+            }
+            contact = "Collision";
+            other = new Collision2D(mover != null ? mover.gameObject : carPart.gameObject, speed, new ContactPoint2D(carPart.position));
+        }
+        targetCollider.SendMessage("On" + contact + "Enter2D", other);
+        targetCollider.SendMessage("On" + contact + "Stay2D", other);
         Step(1);
+        if (targetCollider != null)
+        {
+            targetCollider.SendMessage("On" + contact + "Exit2D", other);
+        }
+        Met(name);
         if (words.Length > 1)
         {
             Console.WriteLine(name + " is " + Vector3.Distance(target.transform.position, carPart.position).ToString("0.0", CultureInfo.InvariantCulture) + " from " + part);
         }
+    }
+
+    /// <summary>
+    /// Prints what a meeting left: the car's velocity and its parts' health,
+    /// and how many objects of the name (or copies of one) are in the scene and the first one's
+    /// scale.
+    /// </summary>
+    private static void Met(string name)
+    {
+        Vector2 velocity = Car.instance.GetComponent<Rigidbody2D>().velocity;
+        string met = "car velocity " + velocity.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + velocity.y.ToString("0.0", CultureInfo.InvariantCulture) + ", parts";
+        foreach (CarPartsBreaker part in Car.instance.GetComponentsInChildren<CarPartsBreaker>())
+        {
+            met += " " + part.name + " " + part.Health.ToString("0", CultureInfo.InvariantCulture);
+        }
+        foreach (TireBreaker wheel in Car.instance.GetComponentsInChildren<TireBreaker>())
+        {
+            met += " " + wheel.name + " " + wheel.Health.ToString("0", CultureInfo.InvariantCulture);
+        }
+        string last = name.Substring(name.LastIndexOf('/') + 1);
+        Transform[] named = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy && (t.name == last || t.name == last + "(Clone)")).ToArray();
+        met += " | " + name + ": " + named.Length + " in the scene";
+        if (named.Length > 0)
+        {
+            met += ", scale " + named[0].localScale.x.ToString("0.00", CultureInfo.InvariantCulture);
+        }
+        Console.WriteLine(met);
+    }
+
+    /// <summary>
+    /// The active object of that name, or else a copy the game made of one (NAME(Clone)).
+    /// </summary>
+    private static GameObject Find(string name)
+    {
+        GameObject found = GameObject.Find(name);
+        if (found == null)
+        {
+            found = GameObject.Find(name + "(Clone)");
+        }
+        return found;
     }
 
     /// <summary>
@@ -483,12 +572,17 @@ public static class Program
         {
             return partition.name + ": random pick";
         }
+        string name = partition.name;
+        if (partition.FindChild("Name Text") != null)
+        {
+            name = Label(partition, "Name Text");
+        }
         string locked = "unlocked";
         if (partition.FindChild("Lock Icon").gameObject.activeSelf)
         {
             locked = "locked";
         }
-        return partition.name + ": " + locked + ", level " + Label(partition, "Level Count Text") + ", progress " + Label(partition, "Progress Bar Text");
+        return name + ": " + locked + ", level " + Label(partition, "Level Count Text") + ", progress " + Label(partition, "Progress Bar Text");
     }
 
     /// <summary>
@@ -749,10 +843,18 @@ public static class Program
             boosters = " | boosters" + boosters;
         }
 
+        string backgrounds = string.Empty;
+        ParallaxObject hills = UnityEngine.Object.FindObjectOfType<ParallaxObject>();
+        if (hills != null)
+        {
+            backgrounds = " | camera x " + GameObject.Find("Main Camera").transform.position.x.ToString("0", CultureInfo.InvariantCulture)
+                + ", hills x " + hills.transform.position.x.ToString("0", CultureInfo.InvariantCulture);
+        }
+
         return "[" + state + "] episode " + episode + ", vehicle " + vehicle + ", play button " + play
             + " | trip " + trip + " m | health " + ui.healthText.text + boosters
             + " | packs " + PlayerProgression.PacketCount + " (" + ui.totalPacks.text + "; " + ui.clockText.text.Replace("\n", " ") + ")"
-            + " | best " + GameInfo.SelectedEpisode.BestScore + " m";
+            + " | best " + GameInfo.SelectedEpisode.BestScore + " m" + backgrounds;
     }
 
     /// <summary>

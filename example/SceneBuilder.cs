@@ -19,6 +19,11 @@ public static class SceneBuilder
     private static RectTransform boosterIconPrefab;
     private static RectTransform rewardItemPrefab;
     private static GameObject npcCharacterPrefab;
+    private static GameObject carrotPrefab;
+    private static GameObject flyingObstaclePrefab;
+    private static GameObject snowFlakesPrefab;
+    private static GameObject arsePrefab;
+    private static GameObject[] tutorialPrefabs;
 
     /// <summary>
     /// Registers the prefabs, the assets and scene 0 with the engine.
@@ -39,9 +44,11 @@ public static class SceneBuilder
         boosterIconPrefab = Host.Asset(null, BoosterIconPrefab().gameObject).GetComponent<RectTransform>();
         rewardItemPrefab = Host.Asset(null, Ui("Reward Item", null).gameObject).GetComponent<RectTransform>();
         npcCharacterPrefab = Host.Asset(null, NPCCharacterPrefab());
+        HazardPrefabs();
 
         GameObject carPart = Host.Asset(null, new GameObject("Flying Car Part"));
         carPart.AddComponent<SpriteRenderer>();
+        carPart.AddComponent<ScaleInDuringFlying>();
         GameObject wreckagePart = Host.Asset(null, new GameObject("Wreckage Part"));
         wreckagePart.AddComponent<SpriteRenderer>();
         wreckagePart.AddComponent<Rigidbody2D>();
@@ -134,7 +141,6 @@ public static class SceneBuilder
         Node("FlyingCarPartsPool", level.transform).AddComponent<DynamicPool>().prefab = carPart;
         Node("FlyingWreckagePartsPool", level.transform).AddComponent<DynamicPool>().prefab = wreckagePart;
         Node("OilLeakPool", level.transform).AddComponent<DynamicPool>().prefab = oil;
-        Node("NPC Seat", level.transform).AddComponent<NPCCharacterLoader>().NPCCharacterPrefab = npcCharacterPrefab;
 
         Prizebox prizeBox = Box("Prize Box", 120, level.transform).AddComponent<Prizebox>();
         prizeBox.Parachute = Parachute(prizeBox.transform);
@@ -153,6 +159,8 @@ public static class SceneBuilder
 
         Toolbox toolbox = Box("Toolbox", 280, level.transform).AddComponent<Toolbox>();
         toolbox.Parachute = Parachute(toolbox.transform);
+        Hazards(episode, level.transform, oil);
+        Backgrounds(level.transform);
         return level;
     }
 
@@ -176,6 +184,198 @@ public static class SceneBuilder
         parachute.AddComponent<ToolboxParachute>();
         Node("Bling", parachute.transform).AddComponent<ParticleSystem>();
         return parachute;
+    }
+
+    /// <summary>
+    /// The prefabs the hazards make copies of: the tornado's invisible target, a flying obstacle
+    /// with its Sprite, the snow a hit snowball sprays, and the debug dropper's arse, which goes
+    /// three seconds after it hits something.
+    /// </summary>
+    private static void HazardPrefabs()
+    {
+        carrotPrefab = Host.Asset(null, new GameObject("Carrot To Catch"));
+        carrotPrefab.AddComponent<CarrotToCatch>();
+        flyingObstaclePrefab = Host.Asset(null, new GameObject("Flying Obstacle"));
+        flyingObstaclePrefab.AddComponent<Rigidbody2D>();
+        flyingObstaclePrefab.AddComponent<FlyingObstacle>();
+        Node("Sprite", flyingObstaclePrefab.transform).AddComponent<SpriteRenderer>();
+        snowFlakesPrefab = Host.Asset(null, new GameObject("Snow Flakes"));
+        snowFlakesPrefab.AddComponent<ParticleSystem>();
+        arsePrefab = Host.Asset(null, new GameObject("Arse"));
+        arsePrefab.AddComponent<Rigidbody2D>();
+        arsePrefab.AddComponent<CircleCollider2D>();
+        arsePrefab.AddComponent<SpriteRenderer>().sprite = Art("arse");
+        arsePrefab.AddComponent<arsedestroyer>();
+        tutorialPrefabs = new GameObject[9];
+        for (int i = 0; i < tutorialPrefabs.Length; i++)
+        {
+            tutorialPrefabs[i] = Host.Asset(null, Ui("Tutorial " + i, null).gameObject);
+        }
+        tutorialPrefabs[8].name = "Easter Egg";
+    }
+
+    /// <summary>
+    /// The level's hazards along the road: the tornado behind the start, which chases the car
+    /// once it takes off after three seconds; the flying obstacles thrown 100 ahead of the car; an
+    /// NPC cart, a bouncer, in the winter the snowballs waiting to be set loose, and an oil fire
+    /// that lights when the car comes within 400, in water that can put it out; and the debug
+    /// dropper with its flags off.
+    /// </summary>
+    private static void Hazards(Enums.Episode episode, Transform level, GameObject oil)
+    {
+        GameObject tornadoObject = Node("Tornado", level);
+        tornadoObject.transform.localPosition = new Vector3(0, 610, 0);
+        CircleCollider2D area = tornadoObject.AddComponent<CircleCollider2D>();
+        area.isTrigger = true;
+        area.enabled = false;
+        BrokenPartDispenser parts = tornadoObject.AddComponent<BrokenPartDispenser>();
+        for (int i = 0; i < 3; i++)
+        {
+            parts.PartVariations[i] = new BrokenPartDispenser.Row();
+            parts.PartVariations[i].sprite = Art("tornado piece " + i);
+            parts.PartVariations[i].hitForceLimit = 2 * i;
+        }
+        Tornado tornado = tornadoObject.AddComponent<Tornado>();
+        tornado.CarrotToCatchPrefab = carrotPrefab;
+        tornado.CarrotSpeed = 20;
+        tornado.PartsSpawnPoint = Node("Parts Spawn Point", tornadoObject.transform).transform;
+
+        GameObject obstacles = Node("Flying Obstacles", level);
+        obstacles.AddComponent<DynamicPool>().prefab = flyingObstaclePrefab;
+        FlyingObstaclesDispenser dispenser = obstacles.AddComponent<FlyingObstaclesDispenser>();
+        dispenser.ObstacleVariations = new FlyingObstaclesDispenser.Row[] { new FlyingObstaclesDispenser.Row(), new FlyingObstaclesDispenser.Row() };
+        dispenser.ObstacleVariations[0].sprite = Art("rock");
+        dispenser.ObstacleVariations[0].roundObject = true;
+        dispenser.ObstacleVariations[0].breakable = true;
+        dispenser.ObstacleVariations[0].sound = Sound("event:/FX/ObstacleHit");
+        dispenser.ObstacleVariations[1].sprite = Art("crate");
+        dispenser.ObstacleVariations[1].squareObject = true;
+        dispenser.ObstacleVariations[1].distanceLimit = 1000;
+
+        NPCCart(level);
+
+        GameObject bouncer = Node("Bouncer", level);
+        bouncer.transform.localPosition = new Vector3(360, 601, 0);
+        bouncer.AddComponent<BoxCollider2D>();
+        bouncer.AddComponent<SpriteRenderer>().sprite = Art("bouncer");
+        bouncer.AddComponent<Bouncer>();
+
+        if (episode == Enums.Episode.WinterOne)
+        {
+            GameObject snowballs = Node("Snowballs", level);
+            snowballs.transform.localPosition = new Vector3(440, 605, 0);
+            snowballs.AddComponent<BoxCollider2D>().isTrigger = true;
+            snowballs.AddComponent<ballsbreaker>();
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject ball = Node("Snowball", snowballs.transform);
+                ball.transform.localPosition = new Vector3(3 * i, 0, 0);
+                Rigidbody2D body = ball.AddComponent<Rigidbody2D>();
+                body.isKinematic = true;
+                body.mass = 60;
+                ball.AddComponent<CircleCollider2D>();
+                ball.AddComponent<SpriteRenderer>().sprite = Art("snowball");
+                ball.AddComponent<snowball>().snowFlakes = snowFlakesPrefab;
+            }
+        }
+
+        GameObject fireObject = Node("Oilfire", level);
+        fireObject.transform.localPosition = new Vector3(700, 601, 0);
+        BoxCollider2D fireArea = fireObject.AddComponent<BoxCollider2D>();
+        fireArea.isTrigger = true;
+        fireArea.enabled = false;
+        GameObject flames = Node("Flames", fireObject.transform);
+        flames.AddComponent<ParticleSystem>().startSize = 10;
+        Node("Smoke", flames.transform).AddComponent<ParticleSystem>().startSize = 8;
+        Node("Animator", Node("Dude", fireObject.transform).transform).AddComponent<Animator>();
+        OilFire fire = fireObject.AddComponent<OilFire>();
+        fire.flames = flames;
+        fire.flameHealth = 0;
+        GameObject water = Node("Water", level);
+        water.tag = "water";
+        water.transform.localPosition = fireObject.transform.localPosition;
+        water.AddComponent<BoxCollider2D>().isTrigger = true;
+
+        arsedropper dropper = Node("Arse Dropper", level).AddComponent<arsedropper>();
+        dropper.CAR_DEBUG = false;
+        dropper.LEVEL_DEBUG = false;
+        dropper.arseprefab = arsePrefab;
+        dropper.oilballprefab = oil;
+    }
+
+    /// <summary>
+    /// An NPC cart ahead of the start: its Base body with the AI car's scripts, two tires joined
+    /// to it, a roof that breaks and the seat its NPC driver is loaded into.
+    /// </summary>
+    private static void NPCCart(Transform level)
+    {
+        GameObject cart = Node("NPC Cart", level);
+        cart.tag = "AiCarContainer";
+        cart.transform.localPosition = new Vector3(240, 610, 0);
+        cart.AddComponent<ReusableNPCCart>();
+        GameObject body = Node("Base", cart.transform);
+        body.AddComponent<Rigidbody2D>().mass = 10;
+        body.AddComponent<AiCarInfo>();
+        body.AddComponent<AiCarBody>();
+        body.AddComponent<AiCar>().centerOfMass = Node("Center Of Mass", body.transform).transform;
+        foreach (string name in new string[] { "Front Tire", "Rear Tire" })
+        {
+            GameObject tire = Node(name, body.transform);
+            tire.tag = "AiRearTire";
+            tire.transform.localPosition = new Vector3(-1, -0.5f, 0);
+            if (name == "Front Tire")
+            {
+                tire.tag = "AiFrontTire";
+                tire.transform.localPosition = new Vector3(1, -0.5f, 0);
+            }
+            tire.AddComponent<Rigidbody2D>();
+            tire.AddComponent<CircleCollider2D>();
+            tire.AddComponent<SpriteRenderer>().sprite = Art("tire");
+            tire.AddComponent<AiTire>();
+            body.AddComponent<WheelJoint2D>().connectedBody = tire.GetComponent<Rigidbody2D>();
+        }
+
+        GameObject roof = Node("Roof", body.transform);
+        roof.transform.localPosition = Vector3.up;
+        roof.AddComponent<SpriteRenderer>().sprite = Art("npc roof");
+        roof.AddComponent<CircleCollider2D>();
+        CarPartsGraphics graphics = roof.AddComponent<CarPartsGraphics>();
+        for (int i = 0; i < 3; i++)
+        {
+            graphics.PartVariations[i] = new CarPartsGraphics.Row();
+            graphics.PartVariations[i].damage = 75 - 25 * i;
+            graphics.PartVariations[i].sprite = Art("npc roof " + graphics.PartVariations[i].damage);
+            graphics.PartVariations[i].colliderRadius = 0.5f;
+        }
+        roof.AddComponent<AiCarPartsBreaker>();
+        Node("NPC Seat", body.transform).AddComponent<NPCCharacterLoader>().NPCCharacterPrefab = npcCharacterPrefab;
+    }
+
+    /// <summary>
+    /// The level's backgrounds behind the road: the sky's gradient, a row of buildings that loops
+    /// under the camera and hills that follow it at half its pace, each sprite on its layer.
+    /// </summary>
+    private static void Backgrounds(Transform level)
+    {
+        GameObject backgrounds = Node("Backgrounds", level);
+        Picture("Sky", backgrounds.transform).gameObject.AddComponent<Gradient>();
+
+        GameObject row = Node("Buildings", backgrounds.transform);
+        row.AddComponent<LoopObject>();
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject tile = Node("Buildings " + i, row.transform);
+            tile.transform.localPosition = new Vector3(10 * i, 600, 0);
+            tile.AddComponent<SpriteRenderer>().sprite = Art("buildings");
+            tile.GetComponent<SpriteRenderer>().sprite.size = new Vector2(10, 10);
+            tile.AddComponent<SpriteLayerSetter>().SpriteLayer = Enums.SpriteLayer.StuffBehindRoad;
+        }
+
+        GameObject hills = Node("Hills", backgrounds.transform);
+        hills.AddComponent<SpriteRenderer>().sprite = Art("hills");
+        hills.AddComponent<SpriteLayerSetter>().SpriteLayer = Enums.SpriteLayer.Background;
+        ParallaxObject parallax = hills.AddComponent<ParallaxObject>();
+        parallax.MoveSpeedX = 0.5f;
     }
 
     /// <summary>
@@ -477,6 +677,42 @@ public static class SceneBuilder
         fps2.AddComponent<GUIText>();
         fps2.AddComponent<HUDFPS2>();
         new GameObject("Dialog Text").AddComponent<TextMesh>();
+        ScreenParts(menu, hud, gui.transform, mainCamera.transform);
+    }
+
+    /// <summary>
+    /// The small screen parts: a pulsing hilight with its text and particles that run while the
+    /// game is paused on the menu; the jump score's grow effect and the tutorial cards on the HUD;
+    /// the notification box before the camera; the debug line among the GUI displays.
+    /// </summary>
+    private static void ScreenParts(RectTransform menu, RectTransform hud, Transform gui, Transform mainCamera)
+    {
+        Hilight hilight = Ui("Hilight", menu).gameObject.AddComponent<Hilight>();
+        hilight.MinSize = 0.5f;
+        hilight.MaxSize = 1f;
+        GameObject hilightText = Node("Text", hilight.transform);
+        hilightText.AddComponent<TextMesh>().text = "NEW!";
+        hilightText.AddComponent<MeshRenderer>();
+        Node("Menu Particles", menu).AddComponent<ParticleSystem>().gameObject.AddComponent<ParticaleAnimator>();
+
+        hud.FindChild("Skijump Meter/Jump Text").gameObject.AddComponent<ScoreEffect>();
+        RectTransform tutorial = Ui("Tutorials", hud);
+        Tutorials tutorials = tutorial.gameObject.AddComponent<Tutorials>();
+        tutorials.spot = Ui("Spot", tutorial);
+        tutorials.tutorials = new GameObject[8];
+        System.Array.Copy(tutorialPrefabs, tutorials.tutorials, 8);
+        tutorials.easterEggs = new GameObject[] { tutorialPrefabs[8] };
+        Node("Animator", tutorial).AddComponent<Animator>();
+
+        GameObject box = Node("Notification Box", mainCamera);
+        NotificationBox notification = box.AddComponent<NotificationBox>();
+        notification.Header = Node("Header", box.transform).AddComponent<TextMesh>();
+        notification.Description = Node("Description", box.transform).AddComponent<TextMesh>();
+        box.SetActive(false);
+
+        GameObject debug = Node("DEBUG", gui);
+        debug.AddComponent<GUIText>();
+        debug.AddComponent<HUDDEBUG>();
     }
 
     /// <summary>
@@ -488,6 +724,12 @@ public static class SceneBuilder
         GameObject character = new GameObject("Player Character");
         GameObject animator = Node("Animator", character.transform);
         animator.AddComponent<Animator>();
+        GameObject head = Node("Head", character.transform);
+        head.AddComponent<CircleCollider2D>();
+        HeadCollision headCollision = head.AddComponent<HeadCollision>();
+        headCollision.hitParticle = Node("Head Hit", head.transform);
+        headCollision.hitParticle.AddComponent<ParticleSystem>();
+        headCollision.hitParticle.AddComponent<Renderer>();
 
         GameObject cameraObject = Node("Character Camera", character.transform);
         CharacterSettings settings = cameraObject.AddComponent<CharacterSettings>();
@@ -599,6 +841,9 @@ public static class SceneBuilder
                 VehicleButton vehicle = button.gameObject.AddComponent<VehicleButton>();
                 vehicle.VehicleCode = (Enums.Vehicle)(i - 1);
                 select = vehicle;
+                Text label = Label("Name Text", button, string.Empty);
+                label.gameObject.AddComponent<TextMesh>();
+                label.gameObject.AddComponent<Translatable>().Key = new string[] { Constants.VEHICLE_FIRST_LANGUAGE_KEY, Constants.VEHICLE_SECOND_LANGUAGE_KEY, Constants.VEHICLE_THIRD_LANGUAGE_KEY, Constants.VEHICLE_FOURTH_LANGUAGE_KEY }[i - 1];
             }
             select.enabledSprite = Art(button.name + " enabled");
             select.disabledSprite = Art(button.name + " disabled");

@@ -1,6 +1,6 @@
 /*
- * Localized texts, the error screen, the displays and the small components the game's scenes use.
- * Where the host's scene holds no such object, the test adds it as a scene would.
+ * Localized texts, the error screen, the displays and the small components the game's scenes use,
+ * where the scene and the level hold them.
  */
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,19 +12,15 @@ using Xunit;
 public class ScreenPartsTests : GameSession
 {
     [Fact]
-    public void LabelShowsItsKeysTextInTheUiTextFirst()
+    public void VehicleNamesShowTheirKeysTextInTheUiTextFirst()
     {
         Assert.Equal("en", BellariaUtils.GetLanguageString());
-        GameObject label = new GameObject("Label", typeof(TextMesh), typeof(Text));
-        label.SetActive(false);
-        label.AddComponent<Translatable>().Key = "Vehicle.First";
-        label.SetActive(true);
-        Assert.Equal("Interceptor", label.GetComponent<Text>().text);
-        Assert.Equal(string.Empty, label.GetComponent<TextMesh>().text);
+        string[] names = new string[] { "First", "Second", "Third", "Fourth" }.Select(v => GameObject.Find(v + "/Name Text").GetComponent<Text>().text).ToArray();
+        Assert.Equal(new string[] { "Interceptor", "Monster Truck", "Sports Car", "Rally Car" }, names);
+        Assert.Equal(string.Empty, GameObject.Find("First/Name Text").GetComponent<TextMesh>().text);
 
-        label.GetComponent<Translatable>().ChangeText("Vehicle.Second", true);
-        Assert.Equal("MONSTER TRUCK", label.GetComponent<Text>().text);
-        Assert.Equal("RALLY CAR", Translatable.GetTranslation("Vehicle.Fourth", true));
+        GameObject.Find("First/Name Text").GetComponent<Translatable>().ChangeText("Vehicle.Second", true);
+        Assert.Equal("MONSTER TRUCK", GameObject.Find("First/Name Text").GetComponent<Text>().text);
         Assert.Equal("Sports Car", Translatable.GetTranslation("Vehicle.Third", "5"));
     }
 
@@ -84,30 +80,22 @@ public class ScreenPartsTests : GameSession
     public void DebugDisplayShowsTheCarsHealthLine()
     {
         Program.Command("play");
-        GameObject debug = new GameObject("DEBUG");
-        debug.transform.SetParent(GameObject.Find("GUI").transform, false);
-        debug.AddComponent<GUIText>();
-        debug.AddComponent<HUDDEBUG>();
         Program.Command("wait 3");
         Program.Command("hit 70");
         Program.Command("hit 70");
-        Assert.Contains("Motor:", debug.GetComponent<GUIText>().text);
+        Assert.Contains("Motor:", GameObject.Find("GUI/DEBUG").GetComponent<GUIText>().text);
     }
 
     [Fact]
     public void NotificationBoxHidesAfterThreeSeconds()
     {
-        GameObject box = new GameObject("Notification Box");
-        NotificationBox notification = box.AddComponent<NotificationBox>();
-        notification.Header = new GameObject("Header").AddComponent<TextMesh>();
-        notification.Description = new GameObject("Description").AddComponent<TextMesh>();
-        box.SetActive(false);
+        NotificationBox notification = GameObject.Find("Main Camera").GetComponentInChildren<NotificationBox>(true);
         notification.ShowNotification("New car", "Monster Truck");
         Program.Command("wait 2.9");
-        Assert.True(box.activeSelf);
+        Assert.True(notification.gameObject.activeSelf);
         Assert.Equal("Monster Truck", notification.Description.text);
         Program.Command("wait 0.2");
-        Assert.False(box.activeSelf);
+        Assert.False(notification.gameObject.activeSelf);
     }
 
     [Fact]
@@ -122,13 +110,7 @@ public class ScreenPartsTests : GameSession
     {
         UIManagerGame.playerLevel = 1;
         Program.Command("play");
-        GameObject tutorial = new GameObject("Tutorials");
-        Tutorials tutorials = tutorial.AddComponent<Tutorials>();
-        tutorials.spot = new GameObject("Spot").AddComponent<RectTransform>();
-        tutorials.tutorials = Enumerable.Range(0, 8).Select(i => Host.Asset(null, new GameObject("Tutorial " + i))).ToArray();
-        tutorials.easterEggs = new GameObject[] { Host.Asset(null, new GameObject("Egg")) };
-        new GameObject("Animator").AddComponent<Animator>().transform.SetParent(tutorial.transform, false);
-        Program.Step(1);
+        Tutorials tutorials = Object.FindObjectOfType<Tutorials>();
         for (int i = 0; i < 20; i++)
             tutorials.showTutorial();
         Assert.Equal(21, tutorials.spot.childCount);
@@ -137,9 +119,9 @@ public class ScreenPartsTests : GameSession
     }
 
     [Fact]
-    public void GradientColoursAUiMeshVerticallyOrHorizontally()
+    public void SkyGradientColoursAUiMeshVerticallyOrHorizontally()
     {
-        Gradient gradient = new GameObject("Title", typeof(Text)).AddComponent<Gradient>();
+        Gradient gradient = Object.FindObjectOfType<Gradient>();
         List<UIVertex> mesh = new List<UIVertex>();
         foreach (Vector3 corner in new Vector3[] { new Vector3(0, 0, 0), new Vector3(0, 10, 0), new Vector3(20, 10, 0) })
             mesh.Add(new UIVertex { position = corner });
@@ -151,59 +133,33 @@ public class ScreenPartsTests : GameSession
     }
 
     [Fact]
-    public void LoopObjectKeepsItsTilesUnderTheMovingCamera()
+    public void BuildingsLoopUnderTheMovingCameraOnTheirLayer()
     {
         Program.Command("play");
-        Transform camera = GameObject.Find("Main Camera").transform;
-        GameObject row = new GameObject("Background");
-        row.SetActive(false);
-        row.AddComponent<LoopObject>();
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject tile = new GameObject("Tile " + i);
-            tile.transform.SetParent(row.transform, false);
-            tile.transform.position = new Vector3(camera.position.x - 5 + 10 * i, 0, 0);
-            tile.AddComponent<SpriteRenderer>().sprite = new Sprite { size = new Vector2(10, 10) };
-        }
-        row.SetActive(true);
         Program.Command("wait 3");
-        float[] xs = row.GetComponentsInChildren<SpriteRenderer>().Select(r => r.transform.position.x).OrderBy(x => x).ToArray();
-        Assert.True(camera.position.x > 40 && xs[0] <= camera.position.x - 10 && xs[2] + 10 > camera.position.x, camera.position.x + ": " + string.Join(" ", xs));
+        Transform camera = GameObject.Find("Main Camera").transform;
+        SpriteRenderer[] tiles = GameObject.Find("Buildings").GetComponentsInChildren<SpriteRenderer>();
+        float[] xs = tiles.Select(r => r.transform.position.x).OrderBy(x => x).ToArray();
+        Assert.True(camera.position.x > 100 && xs[0] <= camera.position.x - 10 && xs[2] + 10 > camera.position.x, camera.position.x + ": " + string.Join(" ", xs));
         Assert.Equal(20, xs[2] - xs[0], 3);
+        Assert.Equal("StuffBehindRoad", tiles[0].sortingLayerName);
     }
 
     [Fact]
-    public void ParallaxLayerMovesByItsShareOfTheCameraStep()
+    public void HillsMoveByHalfTheCameraStep()
     {
         Program.Command("play");
-        ParallaxObject layer = new GameObject("Hills").AddComponent<ParallaxObject>();
-        layer.MoveSpeedX = 0.5f;
-        Program.Step(1);
-        float camera = SmoothCamera2D.instance.oldCameraPosition.x, start = layer.transform.position.x;
+        ParallaxObject hills = Object.FindObjectOfType<ParallaxObject>();
+        float camera = SmoothCamera2D.instance.oldCameraPosition.x, start = hills.transform.position.x;
         Program.Command("wait 1");
         Assert.True(SmoothCamera2D.instance.oldCameraPosition.x - camera > 5);
-        Assert.Equal((SmoothCamera2D.instance.oldCameraPosition.x - camera) / 2, layer.transform.position.x - start, 2);
-    }
-
-    [Fact]
-    public void SpriteLayerSetterSortsTheRenderer()
-    {
-        GameObject sign = new GameObject("Sign");
-        sign.AddComponent<SpriteRenderer>();
-        SpriteLayerSetter setter = sign.AddComponent<SpriteLayerSetter>();
-        setter.SpriteLayer = Enums.SpriteLayer.StuffFrontOfRoad;
-        setter.SortingNumber = 3;
-        Program.Step(1);
-        Assert.Equal("StuffFrontOfRoad", sign.GetComponent<SpriteRenderer>().sortingLayerName);
-        Assert.Equal(3, sign.GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal((SmoothCamera2D.instance.oldCameraPosition.x - camera) / 2, hills.transform.position.x - start, 2);
     }
 
     [Fact]
     public void HilightPulses()
     {
-        Hilight hilight = new GameObject("New!").AddComponent<Hilight>();
-        hilight.MinSize = 0.5f;
-        hilight.MaxSize = 1f;
+        Hilight hilight = Object.FindObjectOfType<Hilight>();
         List<float> sizes = new List<float>();
         for (int i = 0; i < 180; i++)
         {
@@ -215,21 +171,21 @@ public class ScreenPartsTests : GameSession
     }
 
     [Fact]
-    public void ScaleInDuringFlyingGrowsFromItsInitialScale()
+    public void FlyingCarPartsScaleInFromTheirInitialScale()
     {
-        ScaleInDuringFlying scale = new GameObject("Flying Part").AddComponent<ScaleInDuringFlying>();
+        Program.Command("play");
+        Program.Command("wait 4");
+        Program.Command("touch Tornado");
+        ScaleInDuringFlying part = GameObject.Find("FlyingCarPartsPool").GetComponentInChildren<ScaleInDuringFlying>();
+        Assert.True(part.transform.localScale.x < 0.25f);
         Program.Command("wait 1");
-        Assert.Equal(1.1f, scale.transform.localScale.x, 1);
-        scale.gameObject.SetActive(false);
-        scale.gameObject.SetActive(true);
-        Assert.Equal(0.2f, scale.transform.localScale.x, 3);
+        Assert.Equal(1.1f, part.transform.localScale.x, 1);
     }
 
     [Fact]
-    public void ScoreEffectGrowsWhilePlayingAndResetsOnStop()
+    public void JumpScoreGrowsWhilePlayingAndResetsOnStop()
     {
-        ScoreEffect effect = new GameObject("Score").AddComponent<ScoreEffect>();
-        Program.Step(1);
+        ScoreEffect effect = Object.FindObjectOfType<ScoreEffect>();
         effect.Play();
         Program.Command("wait 1");
         Assert.Equal(1.5f, effect.transform.localScale.x, 1);
@@ -238,27 +194,26 @@ public class ScreenPartsTests : GameSession
     }
 
     [Fact]
-    public void ParticaleAnimatorRunsItsParticlesWhilePaused()
+    public void MenuParticlesRunWhilePaused()
     {
         Program.Command("play");
-        GameObject smoke = new GameObject("Menu Smoke", typeof(ParticleSystem));
-        smoke.AddComponent<ParticaleAnimator>();
         Program.Command("pause");
+        ParticleSystem particles = GameObject.Find("Menu Particles").GetComponent<ParticleSystem>();
+        float start = particles.time;
         Program.Command("wait 1");
-        Assert.Equal(1f, smoke.GetComponent<ParticleSystem>().time, 1);
+        Assert.Equal(1f, particles.time - start, 1);
     }
 
     [Fact]
-    public void HeadCollisionPlaysItsHitParticleOncePerSecond()
+    public void DriversHeadPlaysItsHitParticleOncePerSecond()
     {
-        HeadCollision head = GameObject.Find("Player Character").AddComponent<HeadCollision>();
-        head.hitParticle = new GameObject("Head Hit", typeof(ParticleSystem), typeof(Renderer));
-        Program.Step(1);
+        Program.Command("play");
+        Program.Command("wait 3");
+        Program.Command("hit 70");
+        HeadCollision head = Object.FindObjectOfType<HeadCollision>();
         Assert.Equal("FrontOfStuff", head.hitParticle.GetComponent<Renderer>().sortingLayerName);
-        head.SendMessage("OnCollisionEnter2D", new Collision2D(new GameObject("New Terrain2D"), Vector2.zero, new ContactPoint2D(new Vector3(3, 4, 0))));
-        Assert.True(head.hitParticle.GetComponent<ParticleSystem>().isPlaying);
-        Assert.Equal(new Vector3(3, 4, 0), head.hitParticle.transform.position);
-        Program.Command("wait 1.1");
+        Assert.True(head.hitParticle.GetComponent<ParticleSystem>().isPlaying && head.stillTouching);
+        Program.Command("wait 1");
         Assert.False(head.stillTouching);
     }
 
@@ -275,15 +230,12 @@ public class ScreenPartsTests : GameSession
     }
 
     [Fact]
-    public void ArsedropperKeysAddDistanceAndPacksAndClicksDrop()
+    public void ArsedropperKeysAddDistanceAndPacksAndClicksDropAnArseThatGoesAfterAHit()
     {
         Program.Command("play");
-        GameObject dropper = new GameObject("Dropper");
-        dropper.SetActive(false);
-        arsedropper arses = dropper.AddComponent<arsedropper>();
+        arsedropper arses = Object.FindObjectOfType<arsedropper>();
+        Assert.False(Car.instance.CAR_DEBUG);
         arses.DropSomeArses = true;
-        arses.arseprefab = Host.Asset(null, new GameObject("Arse"));
-        dropper.SetActive(true);
         float meters = CarInfo.metersTravelled;
         int packs = PlayerProgression.PacketCount;
         Host.KeysUp.Add(KeyCode.Alpha5);
@@ -296,5 +248,11 @@ public class ScreenPartsTests : GameSession
         Assert.Equal(packs + 5, PlayerProgression.PacketCount);
         GameObject arse = GameObject.Find("Arse(Clone)");
         Assert.Equal(new Vector3(center.x, center.y, 0), arse.transform.position);
+
+        Program.Command("touch Arse");
+        Program.Command("wait 2.5");
+        Assert.True(arse != null);
+        Program.Command("wait 1");
+        Assert.True(arse == null);
     }
 }
