@@ -456,14 +456,19 @@ public static class Program
         }
         Collider2D partCollider = carPart.GetComponent<Collider2D>();
         Collider2D targetCollider = target.GetComponentInChildren<Collider2D>();
-        if (partCollider == null || !partCollider.enabled)
+        if (partCollider == null)
         {
             Console.WriteLine("no collider on " + part);
             return;
         }
-        if (targetCollider == null || !targetCollider.enabled)
+        if (targetCollider == null)
         {
             Console.WriteLine("no collider on " + name);
+            return;
+        }
+        if (!partCollider.enabled || !targetCollider.enabled)
+        {
+            Console.WriteLine("the collider of " + name + " or " + part + " is off");
             return;
         }
 
@@ -471,18 +476,22 @@ public static class Program
         object other = partCollider;
         if (!partCollider.isTrigger && !targetCollider.isTrigger)
         {
-            Rigidbody2D mover = carPart.GetComponentInParent<Rigidbody2D>();
+            // the contact comes from the part's rigidbody, at its speed less the object's
+            Rigidbody2D body = carPart.GetComponentInParent<Rigidbody2D>();
+            Rigidbody2D struck = targetCollider.GetComponentInParent<Rigidbody2D>();
+            GameObject mover = carPart.gameObject;
             Vector2 speed = Vector2.zero;
-            if (mover != null)
+            if (body != null)
             {
-                speed = mover.velocity;
+                mover = body.gameObject;
+                speed = body.velocity;
             }
-            if (targetCollider.GetComponentInParent<Rigidbody2D>() != null)
+            if (struck != null)
             {
-                speed -= targetCollider.GetComponentInParent<Rigidbody2D>().velocity;
+                speed -= struck.velocity;
             }
             contact = "Collision";
-            other = new Collision2D(mover != null ? mover.gameObject : carPart.gameObject, speed, new ContactPoint2D(carPart.position));
+            other = new Collision2D(mover, speed, new ContactPoint2D(carPart.position));
         }
         targetCollider.SendMessage("On" + contact + "Enter2D", other);
         targetCollider.SendMessage("On" + contact + "Stay2D", other);

@@ -189,7 +189,7 @@ public static class SceneBuilder
     /// <summary>
     /// The prefabs the hazards make copies of: the tornado's invisible target, a flying obstacle
     /// with its Sprite, the snow a hit snowball sprays, and the debug dropper's arse, which goes
-    /// three seconds after it hits something.
+    /// three seconds after it hits something; and the HUD's tutorial cards, the last an easter egg.
     /// </summary>
     private static void HazardPrefabs()
     {
@@ -290,6 +290,7 @@ public static class SceneBuilder
         Node("Animator", Node("Dude", fireObject.transform).transform).AddComponent<Animator>();
         OilFire fire = fireObject.AddComponent<OilFire>();
         fire.flames = flames;
+        // nothing in the game raises or lowers a fire's health: one that water puts out is set at 0
         fire.flameHealth = 0;
         GameObject water = Node("Water", level);
         water.tag = "water";
