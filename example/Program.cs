@@ -2,11 +2,11 @@
  * The host that runs the game: it sets the data folder, registers the scene and its prefabs, loads
  * scene 0 and runs the frame loop, turning typed commands into the taps a player makes. Each tap
  * goes through the button or touch area the scene wires it to, and only when that is on screen.
- * The host also stands in for the physics the engine doesn't do for the car: the joints carry the
- * car's root with its chassis, and the car rides on the road under it, set down on it when it is
- * above (landing at the speed of the fall) and kept on it after. After each command one status
- * line is printed, read from the game's own state and labels; the game's log lines are printed
- * as they come.
+ * The host also stands in for the physics the engine doesn't do: the joints hold their bodies, the
+ * car rides on the road under it and flies where the road falls away faster than it falls, landing
+ * at the speed of its fall, and loose bodies meet the road once and rest on it. After each command
+ * one status line is printed, read from the game's own state and labels; the game's log lines are
+ * printed as they come.
  */
 using System;
 using System.Globalization;
@@ -24,9 +24,10 @@ public static class Program
     /// The chassis rides this high above the road, on its tires.
     /// </summary>
     private const float RIDE_HEIGHT = 1f;
-    private const float GRAVITY = 9.81f;
 
     private static readonly System.Collections.Generic.HashSet<Tire> tiresOnRoad = new System.Collections.Generic.HashSet<Tire>();
+    private static System.Collections.Generic.HashSet<Rigidbody2D> bodiesOnRoad = new System.Collections.Generic.HashSet<Rigidbody2D>();
+    private static bool carFlying;
 
     public static int Main(string[] args)
     {
@@ -63,6 +64,7 @@ public static class Program
         Host.SetScreen(1280, 720);
         SceneBuilder.Register();
         Host.Physics = CarPhysics;
+        carFlying = false;
         Host.LoadScene(0);
         Step(1);
         Console.WriteLine(Status());
@@ -264,40 +266,104 @@ public static class Program
     }
 
     /// <summary>
-    /// The host's physics for the car, in place of the engine's joints, gravity and collisions:
-    /// the root (with the tires still joined to it) goes where the chassis's rigidbody took the
-    /// chassis, and the car rides on the road under it. Above the road it is set down on it, the
-    /// road's terrain meeting its parts at the speed of that fall; below it, it is lifted onto it.
-    /// A kinematic (stopped) car is left as it is.
+    /// The host's physics, in place of the engine's joints and collisions, after the fixed step's
+    /// gravity and velocities moved the bodies: the car rides on the road or flies, the joints hold
+    /// their bodies and the loose bodies meet the road. A kinematic (stopped) car is left as it is.
     /// </summary>
     public static void CarPhysics()
     {
         Car car = Car.instance;
-        if (car == null || car.transform.parent == null || car.GetComponent<Rigidbody2D>().isKinematic)
+        bool moving = car != null && car.transform.parent != null && !car.GetComponent<Rigidbody2D>().isKinematic;
+        if (moving)
         {
-            return;
+            Ride(car);
         }
+        System.Collections.Generic.HashSet<Rigidbody2D> held = Hold();
+        if (moving)
+        {
+            TouchRoad(car.transform.parent);
+        }
+        MeetRoad(held);
+    }
+
+    /// <summary>
+    /// The root goes where the chassis's rigidbody took the chassis. Above the road the car flies
+    /// as it goes; reaching it, it lands, the road meeting its parts at the speed of its fall, and
+    /// rides on it, its rise or fall along the road its vertical speed. With no road under it, it
+    /// falls.
+    /// </summary>
+    private static void Ride(Car car)
+    {
         Transform root = car.transform.parent;
         Rigidbody2D body = car.GetComponent<Rigidbody2D>();
+        float before = root.position.y;
         root.position = root.position + car.transform.localPosition;
         car.transform.localPosition = Vector3.zero;
 
         float roadHeight;
         GameObject road = RoadUnder(root.position, out roadHeight);
-        if (road == null)
+        if (road == null || root.position.y - RIDE_HEIGHT > roadHeight)
         {
+            carFlying = true;
             return;
         }
-        float fall = root.position.y - RIDE_HEIGHT - roadHeight;
+        if (carFlying)
+        {
+            Collide(car, road, -body.velocity.y);
+            carFlying = false;
+        }
         root.position = new Vector3(root.position.x, roadHeight + RIDE_HEIGHT, root.position.z);
         car.transform.localRotation = Quaternion.identity;
         body.angularVelocity = 0;
-        body.velocity = new Vector2(body.velocity.x, 0);
-        if (fall > 0.05f)
+        body.velocity = new Vector2(body.velocity.x, (root.position.y - before) / Time.fixedDeltaTime);
+    }
+
+    /// <summary>
+    /// Each enabled joint holds its connected body at its anchor, moving with the body it is on;
+    /// returns the bodies held.
+    /// </summary>
+    private static System.Collections.Generic.HashSet<Rigidbody2D> Hold()
+    {
+        System.Collections.Generic.HashSet<Rigidbody2D> held = new System.Collections.Generic.HashSet<Rigidbody2D>();
+        foreach (AnchoredJoint2D joint in UnityEngine.Object.FindObjectsOfType<AnchoredJoint2D>())
         {
-            Collide(car, road, Mathf.Sqrt(2 * GRAVITY * body.gravityScale * fall));
+            if (!joint.enabled || joint.connectedBody == null)
+            {
+                continue;
+            }
+            joint.connectedBody.transform.position = joint.transform.TransformPoint(joint.anchor) - (Vector3)joint.connectedAnchor;
+            joint.connectedBody.velocity = joint.GetComponentInParent<Rigidbody2D>().velocity;
+            held.Add(joint.connectedBody);
         }
-        TouchRoad(root);
+        return held;
+    }
+
+    /// <summary>
+    /// A loose body (dynamic, held by no joint, not the car) that reaches the road under it gets
+    /// OnCollisionEnter2D from that road, once, as the contact begins, and rests on it.
+    /// </summary>
+    private static void MeetRoad(System.Collections.Generic.HashSet<Rigidbody2D> held)
+    {
+        System.Collections.Generic.HashSet<Rigidbody2D> resting = new System.Collections.Generic.HashSet<Rigidbody2D>();
+        foreach (Rigidbody2D body in UnityEngine.Object.FindObjectsOfType<Rigidbody2D>())
+        {
+            float roadHeight;
+            GameObject road = RoadUnder(body.transform.position, out roadHeight);
+            if (body.isKinematic || held.Contains(body) || body.GetComponent<Car>() != null || road == null || body.transform.position.y > roadHeight)
+            {
+                continue;
+            }
+            Vector2 velocity = body.velocity;
+            body.transform.position = new Vector3(body.transform.position.x, roadHeight, body.transform.position.z);
+            body.velocity = Vector2.zero;
+            body.angularVelocity = 0;
+            resting.Add(body);
+            if (!bodiesOnRoad.Contains(body))
+            {
+                body.SendMessage("OnCollisionEnter2D", new Collision2D(road, -velocity, new ContactPoint2D(body.transform.position)));
+            }
+        }
+        bodiesOnRoad = resting;
     }
 
     /// <summary>

@@ -175,6 +175,9 @@ public static class SceneBuilder
         parachute.AddComponent<SpriteRenderer>().sprite = Art("parachute");
         parachute.AddComponent<ToolboxParachute>();
         Node("Bling", parachute.transform).AddComponent<ParticleSystem>();
+        HingeJoint2D joint = box.gameObject.AddComponent<HingeJoint2D>();
+        joint.connectedBody = parachute.GetComponent<Rigidbody2D>();
+        joint.anchor = parachute.transform.localPosition;
         return parachute;
     }
 
@@ -198,7 +201,8 @@ public static class SceneBuilder
     /// A car: the root tagged Car Container; the chassis tagged Player with the car's scripts, its
     /// body collider, particles, propeller spot, seat, prize magnet, vital parts, motor and wheel
     /// wells; and the two tires joined to it. The chassis sits one unit above the road on its
-    /// tires (radius 0.5, 0.5 below it).
+    /// tires (radius 0.5, 0.5 below it), the root five units above their rims, where EccuGenerator
+    /// puts it at the road's start.
     /// </summary>
     private static GameObject CarPrefab(Enums.Vehicle code, GameObject propeller, GameObject tireFire, GameObject hubcap)
     {
@@ -207,6 +211,7 @@ public static class SceneBuilder
 
         GameObject chassis = Node("Chassis", root.transform);
         chassis.tag = "Player";
+        chassis.transform.localPosition = new Vector3(0, -4, 0);
         Rigidbody2D body = chassis.AddComponent<Rigidbody2D>();
         body.mass = 10;
         body.drag = 1;
@@ -293,7 +298,7 @@ public static class SceneBuilder
     {
         GameObject tire = Node(name, root);
         tire.tag = tag;
-        tire.transform.localPosition = new Vector3(x, -0.5f, 0);
+        tire.transform.localPosition = new Vector3(x, -4.5f, 0);
         tire.AddComponent<Rigidbody2D>();
         tire.AddComponent<CircleCollider2D>().sharedMaterial = grip;
         tire.AddComponent<SpriteRenderer>().sprite = Art("tire");
@@ -317,6 +322,7 @@ public static class SceneBuilder
     {
         WheelJoint2D joint = chassis.AddComponent<WheelJoint2D>();
         joint.connectedBody = tire.GetComponent<Rigidbody2D>();
+        joint.anchor = chassis.transform.InverseTransformPoint(tire.transform.position);
         return joint;
     }
 
@@ -326,7 +332,7 @@ public static class SceneBuilder
     private static void WheelWell(string name, GameObject tire, Transform chassis, GameObject hubcap)
     {
         GameObject well = Node(name, chassis);
-        well.transform.localPosition = tire.transform.localPosition + new Vector3(0, 0.5f, 0);
+        well.transform.localPosition = chassis.InverseTransformPoint(tire.transform.position) + new Vector3(0, 0.5f, 0);
         well.AddComponent<CircleCollider2D>();
         TireBreaker breaker = well.AddComponent<TireBreaker>();
         breaker.tire = tire;

@@ -79,8 +79,9 @@ public class TerrainEditor2D : MonoBehaviour
     }
 
     /// <summary>
-    /// Lays a block with the heights EndlessGeneratorMaster gives; its x values are the master's
-    /// own count, so only the heights are taken.
+    /// Lays a block with the heights EndlessGeneratorMaster gives, raised or lowered so that they
+    /// go on from the last vertex; their x values are the master's own count, so only the heights
+    /// are taken.
     /// </summary>
     public void EndlessTerrain(EndlessGeneratorMaster master, Vector2 lastVertex)
     {
@@ -90,7 +91,7 @@ public class TerrainEditor2D : MonoBehaviour
         AddVertex(lastVertex);
         for (int i = 0; i < verts.Length; i++)
         {
-            AddVertex(new Vector2(lastVertex.x + 1 + i, verts[i].y));
+            AddVertex(new Vector2(lastVertex.x + 1 + i, verts[i].y - verts[0].y + lastVertex.y));
         }
     }
 

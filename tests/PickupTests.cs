@@ -151,15 +151,17 @@ public class PickupTests : GameSession
     [Fact]
     public void ParachutesShrinkAwayWhenTheBoxLandsOrIsCollected()
     {
-        GameObject[] chutes = new string[] { "Prize Box", "Booster Box", "Toolbox" }.Select(box => GameObject.Find(box + "/Parachute")).ToArray();
-        // the prize box touches the road; the booster box is dropped again and lies still; the toolbox is collected
-        GameObject road = GameObject.FindGameObjectWithTag("terrain");
-        GameObject.Find("Prize Box").SendMessage("OnCollisionEnter2D", new Collision2D(road, Vector2.zero, new ContactPoint2D(Vector3.zero)));
+        GameObject[] chutes = new string[] { "Prize Box", "Booster Box", "Toolbox" }.Select(box => GameObject.Find(box).GetComponent<CollectableBox>().Parachute).ToArray();
+        // the boxes fell onto the road as the run began; then the booster box is dropped again and
+        // lies still, and the toolbox, its chute put back, is collected
+        Assert.All(chutes, chute => Assert.False(chute.activeSelf));
         GameObject.Find("Booster Box").GetComponent<Boosterbox>().Reset();
+        GameObject.Find("Booster Box").GetComponent<Rigidbody2D>().gravityScale = 0;
+        chutes[1].GetComponent<ToolboxParachute>().Reset();
+        chutes[2].GetComponent<ToolboxParachute>().Reset();
         Program.Command("touch Toolbox");
         Program.Command("wait 0.1");
 
-        Assert.True(chutes[0].activeSelf && chutes[0].transform.localScale.y < 1);
         Assert.True(chutes[1].activeSelf && chutes[1].transform.localScale.y == 1);
         Assert.True(chutes[2].activeSelf && chutes[2].transform.localScale.y < 1);
 
@@ -169,12 +171,12 @@ public class PickupTests : GameSession
     }
 
     [Fact]
-    public void ParachuteDriftsLeftVanishesOnTheCarAndResetsToItsStart()
+    public void ParachuteStaysOnItsBoxVanishesOnTheCarAndResetsToItsStart()
     {
-        GameObject chute = GameObject.Find("Toolbox/Parachute");
-        float x = chute.transform.localPosition.x;
+        GameObject chute = GameObject.Find("Toolbox").GetComponent<Toolbox>().Parachute;
+        chute.GetComponent<ToolboxParachute>().Reset();
         Program.Command("wait 1");
-        Assert.True(chute.transform.localPosition.x < x - 1);
+        Assert.Equal(0, chute.transform.localPosition.x, 3);
 
         Program.Command("touch Toolbox/Parachute");
         Assert.False(chute.activeSelf);

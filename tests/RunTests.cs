@@ -14,17 +14,16 @@ public class RunTests : GameSession
     }
 
     /// <summary>
-    /// The car flies for seconds lifted above the road: the host's road physics holds off meanwhile,
-    /// then sets it down.
+    /// The car is thrown up at speed, as a bump would, and the host's physics flies it until it
+    /// lands on the road.
     /// </summary>
-    private void Fly(float lift, float seconds)
+    private void Fly(float speed)
     {
-        Transform root = Car.instance.transform.parent;
-        root.position = root.position + new Vector3(0, lift, 0);
-        Host.Physics = null;
-        Host.Wait(seconds);
-        Host.Physics = Program.CarPhysics;
-        Program.Step(3);
+        Rigidbody2D body = Car.instance.GetComponent<Rigidbody2D>();
+        body.velocity = new Vector2(body.velocity.x, speed);
+        Program.Wait(0.5f);
+        for (int i = 0; i < 300 && CarInfo.playerJumped; i++)
+            Program.Step(1);
     }
 
     private static float Music(string parameter)
@@ -148,6 +147,7 @@ public class RunTests : GameSession
         Rigidbody2D body = Car.instance.GetComponent<Rigidbody2D>();
         Car.instance.Direction = 0;
         Host.Physics = null;
+        body.gravityScale = 0;
         body.velocity = new Vector2(30, 0);
         Host.Step(2);
         Assert.True(body.velocity.y < 0);
@@ -171,7 +171,9 @@ public class RunTests : GameSession
     {
         Play();
         float x = Car.instance.transform.position.x;
-        Fly(5, 2.5f);
+        // no spin: the car lands on both wheels at once
+        Car.instance.Direction = 0;
+        Fly(20);
 
         Assert.False(CarInfo.isAir);
         Assert.True(CarInfo.boostForce > 5);
@@ -179,7 +181,7 @@ public class RunTests : GameSession
         Assert.True(Car.instance.transform.FindChild("Particles/Boost").GetComponent<ParticleSystem>().isPlaying);
         Assert.Contains("Boost1", Animator("Feedbacks Panel/Center/Animator").Triggers);
         Assert.Contains("event:/FX/Boost", FMOD_StudioSystem.instance.oneShots);
-        Assert.True(PlayerProgression.LongJumpRecord > 2);
+        Assert.True(PlayerProgression.LongJumpRecord > 1);
         Assert.Equal(PlayerProgression.LongJumpRecord, CarInfo.metersJumped);
         Assert.Contains("New Best", Animator("HUD/Skijump Meter").Triggers);
     }
@@ -188,7 +190,8 @@ public class RunTests : GameSession
     public void AFlipPast270DegreesCountsWithItsBonus()
     {
         Play();
-        Fly(5, 2.5f);
+        Fly(20);
+        Program.Wait(1);
 
         Assert.True(StatsCounter.flipCount >= 1);
         Assert.Equal(StatsCounter.flipCount, PlayerProgression.Statsit.Flips);

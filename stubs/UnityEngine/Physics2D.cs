@@ -1,4 +1,4 @@
-// Stand-in for Unity's Physics2D queries: rays against the lines of edge colliders, circles against collider positions.
+// Stand-in for Unity's Physics2D: the gravity, and queries: rays against the lines of edge colliders, circles against collider positions.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,6 +7,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
+        public static Vector2 gravity = new Vector2(0, -9.81f);
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {

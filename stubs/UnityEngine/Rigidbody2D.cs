@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rigidbody2D: velocities that forces change and that each fixed step moves the transform by; no gravity.
+// Stand-in for Unity's Rigidbody2D: velocities that forces and gravity change and that each fixed step moves the transform by.
 using System;
 
 namespace UnityEngine
@@ -60,6 +60,8 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
+            if (!isKinematic)
+                velocity += Physics2D.gravity * gravityScale * dt;
             velocity = velocity * (1f / (1f + drag * dt));
             angularVelocity = angularVelocity * (1f / (1f + angularDrag * dt));
             transform.position = transform.position + (Vector3)(velocity * dt);
