@@ -347,9 +347,13 @@ public static class Program
         System.Collections.Generic.HashSet<Rigidbody2D> resting = new System.Collections.Generic.HashSet<Rigidbody2D>();
         foreach (Rigidbody2D body in UnityEngine.Object.FindObjectsOfType<Rigidbody2D>())
         {
+            if (body.isKinematic || held.Contains(body) || body.GetComponent<Car>() != null)
+            {
+                continue;
+            }
             float roadHeight;
             GameObject road = RoadUnder(body.transform.position, out roadHeight);
-            if (body.isKinematic || held.Contains(body) || body.GetComponent<Car>() != null || road == null || body.transform.position.y > roadHeight)
+            if (road == null || body.transform.position.y > roadHeight)
             {
                 continue;
             }
