@@ -307,15 +307,16 @@ public static class Program
             carFlying = true;
             return;
         }
-        if (carFlying)
-        {
-            Collide(car, road, -body.velocity.y);
-            carFlying = false;
-        }
+        float fall = -body.velocity.y;
         root.position = new Vector3(root.position.x, roadHeight + RIDE_HEIGHT, root.position.z);
         car.transform.localRotation = Quaternion.identity;
         body.angularVelocity = 0;
         body.velocity = new Vector2(body.velocity.x, (root.position.y - before) / Time.fixedDeltaTime);
+        if (carFlying)
+        {
+            Collide(car, road, fall);
+            carFlying = false;
+        }
     }
 
     /// <summary>
