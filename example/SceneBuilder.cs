@@ -342,7 +342,9 @@ public static class SceneBuilder
             tire.AddComponent<CircleCollider2D>();
             tire.AddComponent<SpriteRenderer>().sprite = Art("tire");
             tire.AddComponent<AiTire>();
-            body.AddComponent<WheelJoint2D>().connectedBody = tire.GetComponent<Rigidbody2D>();
+            WheelJoint2D joint = body.AddComponent<WheelJoint2D>();
+            joint.connectedBody = tire.GetComponent<Rigidbody2D>();
+            joint.anchor = tire.transform.localPosition;
         }
 
         GameObject roof = Node("Roof", body.transform);

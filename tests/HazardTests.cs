@@ -77,6 +77,8 @@ public class HazardTests : GameSession
         Assert.Equal(60, ball.GetComponent<Rigidbody2D>().mass);
         Assert.Equal(3, Object.FindObjectsOfType<snowball>().Length);
 
+        Car.instance.GetComponent<Rigidbody2D>().velocity = Vector2.right * 10;
+        Program.Step(1);
         Program.Command("touch Snowball with Front Tire");
         Assert.Equal(1.05f / 1.7f / 1.5f, ball.transform.localScale.x, 3);
         for (int i = 0; i < 3; i++)

@@ -44,12 +44,13 @@ namespace UnityEngine
                     continue;
                 RaycastHit2D best = new RaycastHit2D();
                 best.distance = Mathf.Infinity;
+                // the ray in the edge's local space: a point's place along it stays the same
+                Vector2 localOrigin = edge.transform.InverseTransformPoint(origin);
+                Vector2 localDir = (Vector2)edge.transform.InverseTransformPoint(origin + dir) - localOrigin;
                 for (int i = 0; i + 1 < edge.points.Length; i++)
                 {
-                    Vector2 a = edge.transform.TransformPoint(edge.points[i] + edge.offset);
-                    Vector2 b = edge.transform.TransformPoint(edge.points[i + 1] + edge.offset);
                     float t;
-                    if (Intersect(origin, dir, a, b, out t) && t <= distance && t < best.distance)
+                    if (Intersect(localOrigin, localDir, edge.points[i] + edge.offset, edge.points[i + 1] + edge.offset, out t) && t <= distance && t < best.distance)
                     {
                         best.collider = edge;
                         best.distance = t;
