@@ -590,9 +590,13 @@ public static class Program
         {
             carPart = Car.instance.transform.root.FindChild(part);
         }
-        if (carPart == null && Find(part) != null)
+        if (carPart == null)
         {
-            carPart = Find(part).transform;
+            GameObject sceneObject = Find(part);
+            if (sceneObject != null)
+            {
+                carPart = sceneObject.transform;
+            }
         }
         if (carPart == null)
         {
@@ -670,7 +674,7 @@ public static class Program
             met += " " + wheel.name + " " + wheel.Health.ToString("0", CultureInfo.InvariantCulture);
         }
         string last = name.Substring(name.LastIndexOf('/') + 1);
-        Transform[] named = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy && (t.name == last || t.name == last + "(Clone)")).ToArray();
+        Transform[] named = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == last || t.name == last + "(Clone)").ToArray();
         met += " | " + name + ": " + named.Length + " in the scene";
         if (named.Length > 0)
         {

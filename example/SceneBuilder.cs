@@ -342,9 +342,7 @@ public static class SceneBuilder
             tire.AddComponent<CircleCollider2D>();
             tire.AddComponent<SpriteRenderer>().sprite = Art("tire");
             tire.AddComponent<AiTire>();
-            WheelJoint2D joint = body.AddComponent<WheelJoint2D>();
-            joint.connectedBody = tire.GetComponent<Rigidbody2D>();
-            joint.anchor = tire.transform.localPosition;
+            Joint(body, tire);
         }
 
         GameObject roof = Node("Roof", body.transform);
