@@ -126,9 +126,9 @@ public static class SceneBuilder
     }
 
     /// <summary>
-    /// An episode's level: the road generator with its noise layers, the pools the car's damage
-    /// draws from, a seat where an NPC driver is loaded, and a prize box, a booster box and a
-    /// toolbox with their parachutes along the road (which starts at x 0, height 600).
+    /// An episode's level: the road generator with its noise layers, which sends the toolbox too
+    /// along the road (which starts at x 0, height 600), the pools the car's damage draws from, a
+    /// seat where an NPC driver is loaded, the hazards and the backgrounds.
     /// </summary>
     private static GameObject LevelPrefab(Enums.Episode episode, GameObject carPart, GameObject wreckagePart, GameObject oil, GameObject windParticle)
     {
@@ -137,6 +137,9 @@ public static class SceneBuilder
         generator.CurrentEpisodeArt = episode;
         generator.EndlessLevel = true;
         generator.DeletePastTerrains = true;
+        generator.SpawnTool = true;
+        // the road is made about 250 ahead of the car: the toolbox comes back where it already is
+        generator.ToolSpawnDistance = 200;
         level.AddComponent<windgenerator>().windParticlePrefab = windParticle;
 
         GameObject master = Node("Endless Generator", level.transform);
@@ -148,10 +151,21 @@ public static class SceneBuilder
         Node("FlyingWreckagePartsPool", level.transform).AddComponent<DynamicPool>().prefab = wreckagePart;
         Node("OilLeakPool", level.transform).AddComponent<DynamicPool>().prefab = oil;
 
-        Prizebox prizeBox = Box("Prize Box", 120, level.transform).AddComponent<Prizebox>();
+        Hazards(episode, level.transform, oil);
+        Backgrounds(level.transform);
+        return level;
+    }
+
+    /// <summary>
+    /// The prize box, the booster box and the toolbox, each with its parachute under a root that
+    /// sends it ahead of the car along the road; till then each waits at the start, held still.
+    /// </summary>
+    private static void Boxes()
+    {
+        Prizebox prizeBox = Box("Prize Box").AddComponent<Prizebox>();
         prizeBox.Parachute = Parachute(prizeBox.transform);
 
-        Boosterbox boosterBox = Box("Booster Box", 200, level.transform).AddComponent<Boosterbox>();
+        Boosterbox boosterBox = Box("Booster Box").AddComponent<Boosterbox>();
         boosterBox.Parachute = Parachute(boosterBox.transform);
         List<Boosterbox.Row> boosters = new List<Boosterbox.Row>();
         foreach (Enums.BoosterItems item in System.Enum.GetValues(typeof(Enums.BoosterItems)))
@@ -163,18 +177,18 @@ public static class SceneBuilder
         }
         boosterBox.boosters = boosters.ToArray();
 
-        Toolbox toolbox = Box("Toolbox", 280, level.transform).AddComponent<Toolbox>();
+        Toolbox toolbox = Box("Toolbox").AddComponent<Toolbox>();
         toolbox.Parachute = Parachute(toolbox.transform);
-        Hazards(episode, level.transform, oil);
-        Backgrounds(level.transform);
-        return level;
     }
 
-    private static GameObject Box(string name, float x, Transform level)
+    private static GameObject Box(string name)
     {
-        GameObject box = Node(name, level);
-        box.transform.localPosition = new Vector3(x, 602, 0);
-        box.AddComponent<Rigidbody2D>();
+        GameObject root = new GameObject("Reusable " + name);
+        root.tag = "collectablebox";
+        root.AddComponent<ReusableBox>().layerToCheck = LayerMask.GetMask("Default");
+        GameObject box = Node(name, root.transform);
+        box.tag = "collectablebox";
+        box.AddComponent<Rigidbody2D>().isKinematic = true;
         box.AddComponent<BoxCollider2D>().isTrigger = true;
         box.AddComponent<SpriteRenderer>().sprite = Art(name);
         return box;
@@ -694,6 +708,7 @@ public static class SceneBuilder
         fps2.AddComponent<GUIText>();
         fps2.AddComponent<HUDFPS2>();
         new GameObject("Dialog Text").AddComponent<TextMesh>();
+        Boxes();
         ScreenParts(menu, hud, gui.transform, mainCamera.transform);
     }
 

@@ -69,6 +69,23 @@ public class PickupTests : GameSession
     }
 
     [Fact]
+    public void CollectedPrizeBoxComesBackAheadOfTheCarAndDropsOntoTheRoad()
+    {
+        Prizebox box = GameObject.Find("Prize Box").GetComponent<Prizebox>();
+        Program.Command("touch Prize Box");
+        Program.Command("wait 1");
+
+        Assert.True(box.GetComponent<Collider2D>().enabled && box.GetComponent<SpriteRenderer>().enabled);
+        Assert.True(box.transform.position.x > Car.instance.transform.position.x + 25);
+        Program.Command("wait 1.5");
+        Assert.False(box.Parachute.activeSelf);
+        Assert.Equal(Vector2.zero, box.GetComponent<Rigidbody2D>().velocity);
+
+        Program.Command("touch Prize Box");
+        Assert.Equal(2, PlayerProgression.PacketCount);
+    }
+
+    [Fact]
     public void BoosterBoxGivesEachOfItsTenBoostersItsEffectAndLaysOutItsIcon()
     {
         foreach (Enums.BoosterItems booster in Enum.GetValues(typeof(Enums.BoosterItems)))
@@ -153,9 +170,12 @@ public class PickupTests : GameSession
     public void ParachutesShrinkAwayWhenTheBoxLandsOrIsCollected()
     {
         GameObject[] chutes = new string[] { "Prize Box", "Booster Box", "Toolbox" }.Select(box => GameObject.Find(box).GetComponent<CollectableBox>().Parachute).ToArray();
-        // the boxes fell onto the road as the run began; then the booster box is dropped again and
+        // the prize and booster boxes fell onto the road as the run began, the toolbox waiting at
+        // the start; then, the boxes no longer sent ahead, the booster box is dropped again and
         // lies still, and the toolbox, its chute put back, is collected
-        Assert.All(chutes, chute => Assert.False(chute.activeSelf));
+        Assert.All(chutes.Take(2), chute => Assert.False(chute.activeSelf));
+        foreach (ReusableBox root in UnityEngine.Object.FindObjectsOfType<ReusableBox>())
+            root.CancelInvoke();
         GameObject.Find("Booster Box").GetComponent<Boosterbox>().Reset();
         GameObject.Find("Booster Box").GetComponent<Rigidbody2D>().gravityScale = 0;
         chutes[1].GetComponent<ToolboxParachute>().Reset();
@@ -200,7 +220,7 @@ public class PickupTests : GameSession
 
         CollectBooster(Enums.BoosterItems.PrizePicker);
         Program.Command("touch Prize Box with Prize Magnet");
-        Program.Command("wait 2");
+        Program.Command("wait 3");
 
         Assert.True(Vector3.Distance(GameObject.Find("Prize Magnet").transform.position, box.transform.position) < 1);
         Assert.Equal(0, PlayerProgression.PacketCount);

@@ -253,13 +253,8 @@ public class ResultsTests : GameSession
     {
         RunUntilGameOver();
         Program.Command("wait 3");
-        GameObject hilight = new GameObject("Hilight");
-        hilight.AddComponent<Hilight>();
-        GameObject text = new GameObject("Text");
-        text.transform.SetParent(hilight.transform);
-        text.AddComponent<TextMesh>();
-        text.AddComponent<MeshRenderer>();
-        Program.Step(1);
+        GameObject text = GameObject.Find("Hilight/Text");
+        Assert.Equal(1, text.GetComponent<MeshRenderer>().sortingOrder);
         Car car = Car.instance;
 
         Program.Command("continue");
