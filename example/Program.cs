@@ -176,7 +176,14 @@ public static class Program
                     Open();
                     break;
                 case "close":
-                    Press("Packets Close Button", 0);
+                    if (OnScreen(UIManagerGame.instance.IANotification))
+                    {
+                        Press("Notification Exit Button", 0);
+                    }
+                    else
+                    {
+                        Press("Packets Close Button", 0);
+                    }
                     break;
                 case "ad":
                     Ad();

@@ -213,8 +213,9 @@ public class PacketTests : GameSession
         Assert.Equal(1, notification.itemSpot.childCount);
         Assert.True(Chartboost.hasRewardedVideo(CBLocation.Default));
 
-        notification.ExitButton.onClick.Invoke();
-        Program.Step(1);
+        Program.Command("close");
+        Assert.False(notification.gameObject.activeSelf || notification.megamanParticles.activeSelf);
+        Assert.Equal(0, notification.itemSpot.childCount);
         PlayerProgression.LastPacketSession = DateTime.Now;
         Program.Command("ad");
         Assert.False(Chartboost.hasRewardedVideo(CBLocation.Default));
