@@ -138,7 +138,7 @@ public static class SceneBuilder
         generator.EndlessLevel = true;
         generator.DeletePastTerrains = true;
         generator.SpawnTool = true;
-        // the road is made about 250 ahead of the car: the toolbox comes back where it already is
+        // the road is made only about 250 ahead of the car: the toolbox comes back where there is road
         generator.ToolSpawnDistance = 200;
         level.AddComponent<windgenerator>().windParticlePrefab = windParticle;
 
