@@ -84,6 +84,7 @@ namespace PHP {
 							connectionFailed = true;
 							break;
 						}else{
+							CurrentWWWRequest.Dispose();
 							CurrentWWWRequest = null;
 							CurrentWWWRequest = new WWW(url);							
 						}
@@ -118,7 +119,7 @@ namespace PHP {
 					
 					case "-1":
 					sqlResponse.Code = SQLResponse.SQLCode.Error;
-					sqlResponse.Succeeded = true;
+					sqlResponse.Succeeded = false;
 					sqlResponse.Text = "SQL query encountered error";
 					break;
 					
