@@ -160,9 +160,11 @@ public class BellariaChartBoost : MonoBehaviour {
 			Bellaria.AnalyticsSystem.CustomAnalyticEvents.SendCustomData("AdvertisementEvent", "video_play", "UnityAdsCompleted");
 			break;
 		case ShowResult.Skipped:
+			SoundManager.MusicEnabled = true;
 			// this reward is not granted, since the user skipped the video.
 			break;
 		case ShowResult.Failed:
+			SoundManager.MusicEnabled = true;
 			Debug.LogError("The ad failed to be shown.");
 			break;
 		}

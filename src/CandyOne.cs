@@ -2,7 +2,7 @@ using System.Linq;
 
 public class CandyOne : Episode
 {
-    public override Enums.Episode Code { get { return Enums.Episode.CanyonOne; } }
+    public override Enums.Episode Code { get { return Enums.Episode.CandyOne; } }
 
     public override string Name { get { return "Candy"; } }
 
@@ -10,7 +10,7 @@ public class CandyOne : Episode
 	{
 		get {
 			if (Bought) return true;
-		    int multiplier = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.CanyonOne).Select(x => x.PacketCount).FirstOrDefault();
+		    int multiplier = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.CandyOne).Select(x => x.PacketCount).FirstOrDefault();
 			if(multiplier >= PacketsNeeded) return true;
 		    return false;
 		}

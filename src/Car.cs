@@ -213,7 +213,7 @@ public class Car : MonoBehaviour {
 				else if (CarInfo.isAir && myRigidBody2D.angularVelocity < -300 && Direction == -1) {
 					Direction = -0.5f;
 				}
-				else if (CarInfo.isAir && (myRigidBody2D.angularVelocity > 10 && Direction == -1) || (myRigidBody2D.angularVelocity < -10 && Direction == 1)) { // For netos and stabilization
+				else if (CarInfo.isAir && ((myRigidBody2D.angularVelocity > 10 && Direction == -1) || (myRigidBody2D.angularVelocity < -10 && Direction == 1))) { // For netos and stabilization
 					myRigidBody2D.AddTorque((-myRigidBody2D.angularVelocity * 10) * Mathf.Pow(Mathf.Lerp(0f,1f,carSettings.spinMultiplier / carSettings.maxSpin), 3));
 				} else if (CarInfo.isWheeling && !CarInfo.isAir) {
 					Direction *= 0.8f;

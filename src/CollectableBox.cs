@@ -101,7 +101,7 @@ public class CollectableBox : MonoBehaviour
     {
         // A speed under 3 units per second counts as landed; e.g. a velocity of (1, -2) has a
         // magnitude of about 2.24, so the parachute is hidden.
-        if(rb.velocity.magnitude < 3f)
+        if(Parachute && rb.velocity.magnitude < 3f)
         {            
             Parachute.GetComponent<ToolboxParachute>().HideParachute(false);           
         }       
@@ -129,7 +129,10 @@ public class CollectableBox : MonoBehaviour
             // Kinematic keeps gravity and collisions from moving the hidden crate.
             rb.isKinematic = true;
             CancelInvoke("CheckIfLanded");
-            Parachute.GetComponent<ToolboxParachute>().HideParachute(false);
+            if (Parachute)
+            {
+                Parachute.GetComponent<ToolboxParachute>().HideParachute(false);
+            }
         }
     }
 }

@@ -180,7 +180,9 @@ public class Enums {
     public enum Episode {
         CityOne, 
         CanyonOne, 
-        WinterOne
+        WinterOne,
+        CandyOne,
+        BeachOne
     }
 
     /*****************************************/

@@ -46,14 +46,20 @@ public class EpisodeButton : SelectButton
 	new void OnEnable()
 	{
 		base.OnEnable();
-		this.episodeData.OnStatsUpdated += this.OnStatsUpdatedEventHandler;
+		if (episodeData != null) 
+		{
+			this.episodeData.OnStatsUpdated += this.OnStatsUpdatedEventHandler;
+		}
 		Refresh();
 	}
 		
 	new void OnDisable()
 	{
 		base.OnDisable();
-		this.episodeData.OnStatsUpdated -= this.OnStatsUpdatedEventHandler;
+		if (episodeData != null) 
+		{
+			this.episodeData.OnStatsUpdated -= this.OnStatsUpdatedEventHandler;
+		}
 	}
 
 	private void OnStatsUpdatedEventHandler(Episode newVehicle)

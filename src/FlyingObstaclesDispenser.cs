@@ -58,6 +58,7 @@ public class FlyingObstaclesDispenser : MonoBehaviour
     {
         if (!EccuGenerator.instance.drawFlatTerrain)
         {
+            mylist.Clear();
             foreach (Row row in ObstacleVariations)
             {
                 if (row.distanceLimit <= CarInfo.metersTravelled)
@@ -90,7 +91,7 @@ public class FlyingObstaclesDispenser : MonoBehaviour
 
             if (CarInfo.metersTravelled > tempDistanceToReach)
             {
-                if (tempInterval > 1f)
+                if (tempInterval > 0.5f)
                 {
                     CancelInvoke("ObstacleSpawner");
                     tempInterval -= (tempInterval * 0.05f);

@@ -30,19 +30,19 @@ public class PlayerProgression {
             LastPacketSession  = new DateTime(data.LastPacketSession);
 
             if (data.Episodes != null) {
-                foreach (SerializableEpisode ep in data.Episodes) {
+                foreach (SerializableEpisode ep in data.Episodes.Where(e => Episodes.Any(x => x.Code == e.EpisodeId))) {
                     Episodes.Where(x => x.Code == ep.EpisodeId).FirstOrDefault().Load(ep);
                 }
             }
 
             if (data.Vehicles != null) {
-                foreach (SerializableVehicle vehicle in data.Vehicles) {
+                foreach (SerializableVehicle vehicle in data.Vehicles.Where(v => Vehicles.Any(x => x.GetID() == v.VehicleId))) {
                     Vehicles.Where(x => x.GetID() == vehicle.VehicleId).FirstOrDefault().Load(vehicle);
                 }
             }
 
             if (data.CharacterParts != null) {
-                foreach (SerializableCharacterPart part in data.CharacterParts) {
+                foreach (SerializableCharacterPart part in data.CharacterParts.Where(p => CharacterParts.Any(x => x.Index == p.Index && x.CharacterPartType == p.CharacterPartType))) {
                     CharacterParts.Where(x => x.Index == part.Index && x.CharacterPartType == part.CharacterPartType).FirstOrDefault().Load(part);
                 }
             }

@@ -46,14 +46,14 @@ public class ReusableBox : ReusableItem {
 	}
 
 	/// <summary>
-	/// Checks box distance from player. A collected box goes once its parachute is gone.
+	/// Checks box distance from player. A collected box goes once its parachute, if it has one, is gone.
 	/// </summary>
 	private void CheckDistance(){
 		if(GameManager.LevelStarted){
 			if(!firstBoxSpawned){
 				firstBoxSpawned = true;
 				DropAhead(firstBoxSpawnDistance);
-			}else if((!boxCollider.enabled && !box.Parachute.activeSelf) || box.transform.position.x - Player.position.x < -spawnDistance){
+			}else if((!boxCollider.enabled && (!box.Parachute || !box.Parachute.activeSelf)) || box.transform.position.x - Player.position.x < -spawnDistance){
 				DropAhead(spawnDistance + Random.Range(0f, randomXAdded));
 			}
 		}
@@ -68,6 +68,8 @@ public class ReusableBox : ReusableItem {
 		this.transform.position = new Vector2(Player.position.x + distance, 0f);
 		CheckPositionOK("collectablebox");
 		box.Reset();
-		box.Parachute.GetComponent<ToolboxParachute>().Reset();
+		if(box.Parachute){
+			box.Parachute.GetComponent<ToolboxParachute>().Reset();
+		}
 	}
 }

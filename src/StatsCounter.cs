@@ -79,7 +79,7 @@ public class StatsCounter : MonoBehaviour
 				    AnimationManager.instance.PlayFeedbackFlip(spinScore, false);
 			    }
 			    
-			    spin = 90;
+			    spin = spin > 0 ? -90 : 90;
 			    Scoring = true;
 		    }
                 

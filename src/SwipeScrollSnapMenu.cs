@@ -168,7 +168,7 @@ public class SwipeScrollSnapMenu : MonoBehaviour {
         {
             // Looping mode targets the negated anchored position of the nearest partition, because
             // wrapping moves partitions off the regular grid. Non-looping mode targets index times
-            // spacing, so index 2 with spacing 300 gives -600.
+            // spacing, as Start does, so index 2 with spacing 300 gives 600.
             if (looping == true)
             {
                 // Lerping to partition event loop
@@ -183,7 +183,7 @@ public class SwipeScrollSnapMenu : MonoBehaviour {
             }
             else
             {
-                LerpToPartition( minPartitionNum * -partitionDistance, defaultSpeed);
+                LerpToPartition( minPartitionNum * partitionDistance, defaultSpeed);
             }
         }
     }

@@ -69,6 +69,8 @@ public class ToolboxParachute : MonoBehaviour {
     {
         if (immediateVanish)
         {
+            // Out from under the parachute, so that switching it off does not stop the burst.
+            blingBling.transform.SetParent(transform.parent);
             // Offsets the particles 5 units along negative z before playing them.
             blingBling.transform.position = transform.position + Vector3.back * 5;
             blingBling.Play();

@@ -126,7 +126,7 @@ public class Translatable: MonoBehaviour {
 		string formattedString = string.Empty;
 		if (upperCase)
 		{
-			formattedString = LanguageManager.Instance.GetTextValue (key).ToUpper();
+			formattedString = LanguageManager.Instance.GetTextValue (key).Replace("{parameter}", parameter).ToUpper();
 		} 
 		else 
 		{

@@ -60,6 +60,21 @@ public class HazardTests : GameSession
     }
 
     [Fact]
+    public void FlyingObstaclesComeFasterEachHundredMetresDrawnOnceFromEachRowReached()
+    {
+        Play("1");
+        FlyingObstaclesDispenser dispenser = Object.FindObjectOfType<FlyingObstaclesDispenser>();
+        CarInfo.metersTravelled = 5000;
+        for (int i = 0; i < 20; i++)
+            dispenser.SendMessage("ObstacleSpawner");
+
+        System.Type type = typeof(FlyingObstaclesDispenser);
+        System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        Assert.Equal(0.5f, (float)type.GetField("tempInterval", flags).GetValue(dispenser));
+        Assert.Equal(2, ((System.Collections.IList)type.GetField("mylist", flags).GetValue(dispenser)).Count);
+    }
+
+    [Fact]
     public void WintersSnowballsBreakFreeGrowSplitAndShrink()
     {
         PlayerProgression.Episodes[2].Bought = true;

@@ -59,6 +59,18 @@ public class MenuTests : GameSession
     }
 
     [Fact]
+    public void WithoutLoopingAPickStaysOnTheCenterAsItSnaps()
+    {
+        SwipeScrollSnapMenu menu = Menu(true);
+        menu.looping = false;
+        Program.Command("episode 1");
+
+        Assert.Equal(100f, menu.content.anchoredPosition.y, 1);
+        Assert.Equal(menu.center.position.y, menu.partitions[1].position.y, 3);
+        Assert.Equal(0, GameManager.SelectedEpisodeIndex);
+    }
+
+    [Fact]
     public void PlayIsEnabledOnlyForAvailablePicksAndTheRandomOneIsAvailable()
     {
         PlayerProgression.Vehicles[1].Bought = true;
@@ -122,6 +134,20 @@ public class MenuTests : GameSession
         PlayerProgression.Episodes[1].Bought = true;
         Assert.False(Locked(canyon));
         Assert.Equal("0/600", Label(canyon, "Progress Bar Text"));
+    }
+
+    [Fact]
+    public void ButtonOfAnEpisodeMissingFromTheProgressionShowsLocked()
+    {
+        EpisodeButton city = Menu(true).partitions[1].GetComponent<EpisodeButton>();
+        city.EpisodeCode = Enums.Episode.CandyOne;
+        EpisodeButton candy = Object.Instantiate(city, city.transform.parent);
+        Program.Step(1);
+        candy.gameObject.SetActive(false);
+        Program.Step(1);
+
+        Assert.True(Locked(candy.transform));
+        Assert.DoesNotContain(Host.GUITexts, t => t.StartsWith("Error:"));
     }
 
     [Fact]

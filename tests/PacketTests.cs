@@ -215,6 +215,11 @@ public class PacketTests : GameSession
 
         Program.Command("close");
         Assert.False(notification.gameObject.activeSelf || notification.megamanParticles.activeSelf);
+        // a Unity Ads video skipped: no reward, the music back on
+        SoundManager.MusicEnabled = false;
+        UnityEngine.Object.FindObjectOfType<BellariaChartBoost>().SendMessage("HandleShowResult", UnityEngine.Advertisements.ShowResult.Skipped);
+        Assert.True(SoundManager.MusicEnabled);
+        Assert.Equal(0, notification.itemSpot.childCount);
         Assert.Equal(0, notification.itemSpot.childCount);
         PlayerProgression.LastPacketSession = DateTime.Now;
         Program.Command("ad");

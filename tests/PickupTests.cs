@@ -86,6 +86,18 @@ public class PickupTests : GameSession
     }
 
     [Fact]
+    public void BoxWithoutAParachuteLandsAndIsCollectedWithNoError()
+    {
+        GameObject.Find("Prize Box").GetComponent<CollectableBox>().Parachute = null;
+        Program.Command("touch Prize Box");
+        Program.Command("wait 3");
+        Program.Command("touch Prize Box");
+
+        Assert.Equal(2, PlayerProgression.PacketCount);
+        Assert.DoesNotContain(Host.GUITexts, t => t.StartsWith("Error:"));
+    }
+
+    [Fact]
     public void BoosterBoxGivesEachOfItsTenBoostersItsEffectAndLaysOutItsIcon()
     {
         foreach (Enums.BoosterItems booster in Enum.GetValues(typeof(Enums.BoosterItems)))
@@ -199,9 +211,12 @@ public class PickupTests : GameSession
         Program.Command("wait 1");
         Assert.Equal(0, chute.transform.localPosition.x, 3);
 
+        ParticleSystem bling = chute.GetComponentInChildren<ParticleSystem>();
         Program.Command("touch Toolbox/Parachute");
         Assert.False(chute.activeSelf);
         Assert.Equal(1f, chute.transform.localScale.y);
+        // its burst plays where the chute was, on an object still on
+        Assert.True(bling.isPlaying && bling.gameObject.activeInHierarchy);
 
         chute.GetComponent<ToolboxParachute>().Reset();
         Assert.True(chute.activeSelf && chute.GetComponent<Collider2D>().enabled && !chute.GetComponent<Rigidbody2D>().isKinematic);

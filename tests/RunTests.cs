@@ -200,6 +200,47 @@ public class RunTests : GameSession
     }
 
     [Fact]
+    public void EachFlipAfterTheFirstTakesAWholeTurn()
+    {
+        Play();
+        Car.instance.GetComponent<Rigidbody2D>().isKinematic = true;
+        Turn(300);
+        Assert.Equal(1, StatsCounter.flipCount);
+        Turn(300);
+        Assert.Equal(1, StatsCounter.flipCount);
+        Turn(90);
+        Assert.Equal(2, StatsCounter.flipCount);
+    }
+
+    /// <summary>
+    /// Turns the held car nose over, 30 degrees a frame.
+    /// </summary>
+    private static void Turn(int degrees)
+    {
+        for (int turned = 0; turned < degrees; turned += 30)
+        {
+            Car.instance.transform.rotation = Quaternion.Euler(0, 0, -30) * Car.instance.transform.rotation;
+            Program.Step(1);
+        }
+    }
+
+    [Fact]
+    public void AWheelieEasesTheGasEvenWhileTheCarTipsForward()
+    {
+        Play();
+        Assert.Equal(1, Car.instance.Direction);
+        CarInfo.isFrontAir = true;
+        CarInfo.isWheeling = true;
+        for (int i = 0; i < 3; i++)
+        {
+            Car.instance.GetComponent<Rigidbody2D>().angularVelocity = -20;
+            Program.Step(1);
+        }
+
+        Assert.True(Car.instance.Direction < 1);
+    }
+
+    [Fact]
     public void TheWindLiftsAnAirborneCarTiltedUp()
     {
         Play();

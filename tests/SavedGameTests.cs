@@ -107,6 +107,20 @@ public class SavedGameTests : GameSession
     }
 
     [Fact]
+    public void SavedPartTheGameNoLongerHasIsSkippedOnLoad()
+    {
+        PlayerProgression.PacketCount = 6;
+        PlayerProgression.CharacterParts.Add(new CharacterPart { CharacterPartType = Enums.CharacterPartType.Hat, Index = 99, Owned = true });
+        string userId = PlayerProgression.UserId;
+
+        Relaunch();
+
+        Assert.Equal(6, PlayerProgression.PacketCount);
+        Assert.Equal(userId, PlayerProgression.UserId);
+        Assert.DoesNotContain(PlayerProgression.CharacterParts, x => x.Index == 99);
+    }
+
+    [Fact]
     public void SaveThatWontDecryptStartsFreshWithAnErrorAndTheNextSaveHolds()
     {
         PlayerProgression.Episodes[0].BestScore = 50;
