@@ -30,20 +30,23 @@ public class PlayerProgression {
             LastPacketSession  = new DateTime(data.LastPacketSession);
 
             if (data.Episodes != null) {
-                foreach (SerializableEpisode ep in data.Episodes.Where(e => Episodes.Any(x => x.Code == e.EpisodeId))) {
-                    Episodes.Where(x => x.Code == ep.EpisodeId).FirstOrDefault().Load(ep);
+                foreach (SerializableEpisode ep in data.Episodes) {
+                    Episode baseEpisode = Episodes.Where(x => x.Code == ep.EpisodeId).FirstOrDefault();
+                    if (baseEpisode != null) baseEpisode.Load(ep);
                 }
             }
 
             if (data.Vehicles != null) {
-                foreach (SerializableVehicle vehicle in data.Vehicles.Where(v => Vehicles.Any(x => x.GetID() == v.VehicleId))) {
-                    Vehicles.Where(x => x.GetID() == vehicle.VehicleId).FirstOrDefault().Load(vehicle);
+                foreach (SerializableVehicle vehicle in data.Vehicles) {
+                    Vehicle baseVehicle = Vehicles.Where(x => x.GetID() == vehicle.VehicleId).FirstOrDefault();
+                    if (baseVehicle != null) baseVehicle.Load(vehicle);
                 }
             }
 
             if (data.CharacterParts != null) {
-                foreach (SerializableCharacterPart part in data.CharacterParts.Where(p => CharacterParts.Any(x => x.Index == p.Index && x.CharacterPartType == p.CharacterPartType))) {
-                    CharacterParts.Where(x => x.Index == part.Index && x.CharacterPartType == part.CharacterPartType).FirstOrDefault().Load(part);
+                foreach (SerializableCharacterPart part in data.CharacterParts) {
+                    CharacterPart basePart = CharacterParts.Where(x => x.Index == part.Index && x.CharacterPartType == part.CharacterPartType).FirstOrDefault();
+                    if (basePart != null) basePart.Load(part);
                 }
             }
 
