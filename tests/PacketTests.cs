@@ -220,7 +220,6 @@ public class PacketTests : GameSession
         UnityEngine.Object.FindObjectOfType<BellariaChartBoost>().SendMessage("HandleShowResult", UnityEngine.Advertisements.ShowResult.Skipped);
         Assert.True(SoundManager.MusicEnabled);
         Assert.Equal(0, notification.itemSpot.childCount);
-        Assert.Equal(0, notification.itemSpot.childCount);
         PlayerProgression.LastPacketSession = DateTime.Now;
         Program.Command("ad");
         Assert.False(Chartboost.hasRewardedVideo(CBLocation.Default));
