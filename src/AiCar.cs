@@ -67,6 +67,7 @@ public class AiCar : MonoBehaviour
         motorBack = wheelJoints[1].motor;
 
         motorBack.motorSpeed = 100f;
+        wheelJoints[1].motor = motorBack;
 
         AiCarInfo.MaxRPM = 500f;
         AiCarInfo.MaxSpeed = 1000f;

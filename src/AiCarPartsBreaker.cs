@@ -142,6 +142,8 @@ public class AiCarPartsBreaker : MonoBehaviour {
 			// wait a frame and return to the while loop
 			yield return null;
 		}
+		damageCollider.radius = targetRadius;
+		damageCollider.offset = targetOffset;
 	yield break;
 	}
 

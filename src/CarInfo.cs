@@ -245,6 +245,12 @@ public class CarInfo : MonoBehaviour {
         metersJumped = 0;
         metersTravelledForEpisodeWithBonuses = 0;
         RearTireLanded = false;
+        FrontTireLanded = false;
+        rearTireLanded = false;
+        frontTireLanded = false;
+        playerJumped = false;
+        playerLanded = false;
+        wheelsLandingDelay = 0;
 
 
     }

@@ -117,7 +117,7 @@ public class CollectableBox : MonoBehaviour
             {
                 collider.enabled = false;
             }
-            OnItemCollect();
+            if (OnItemCollect != null) OnItemCollect();
             collected = true;
             if (sprites != null)
             {

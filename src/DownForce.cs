@@ -24,7 +24,7 @@ public class DownForce : MonoBehaviour
 			    float xAxis = TargetRigidbody.velocity.x;
 
 			    // calculate how much down force should be exerted on the car
-			    TargetRigidbody.AddForce(-transform.up * xAxis * downForce * 0.05f * BoosterHandler.downforceBoost);
+			    TargetRigidbody.AddForce(-transform.up * Mathf.Abs(xAxis) * downForce * 0.05f * BoosterHandler.downforceBoost);
 		    }
 	    }
 }

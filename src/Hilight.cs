@@ -16,7 +16,7 @@ public class Hilight : MonoBehaviour
 	void Start()
 	{
         startSize = transform.localScale;
-        endSize = startSize + new Vector2(-this.MinSize, -this.MinSize);	
+        endSize = new Vector2(this.MinSize, this.MinSize);	
 		textItem = transform.GetComponentInChildren<TextMesh> ();
 
 		if (textItem != null) {

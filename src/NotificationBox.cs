@@ -17,6 +17,7 @@ public class NotificationBox : MonoBehaviour {
 	    if (gameObject.activeSelf==false) {
             gameObject.SetActive(true);
         }
+        CancelInvoke("HideNotification");
         Invoke("HideNotification", 3);
 		Header.text = headerText;
 		Description.text = descriptionText;

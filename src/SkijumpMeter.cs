@@ -71,13 +71,13 @@ public class SkijumpMeter : MonoBehaviour
 
                     CancelInvoke("UpdateText");
                     
+                    jumpLength = (float) Math.Round(CalculateDistance (jumpPositionX, carController.transform.position.x),1);
+
                     if(jumpLength < 0){
                         jumpLength = 0;
                     }
                                         
-                    jumpLength = (float) Math.Round(CalculateDistance (jumpPositionX, carController.transform.position.x),1);
-
-                    UpdateText();
+                    currentScore.text = jumpLength.ToString("F0");
 
                     PlayerProgression.Statsit.MetersJumped += jumpLength;
                     CarInfo.metersJumped += jumpLength;

@@ -109,6 +109,14 @@ public abstract class SoundManager : MonoBehaviour
         allSounds = null;
     }
 
+    protected void OnEnable()
+    {
+        if (allSounds == null)
+        {
+            allSounds = new List<BellariaSound>();
+        }
+    }
+
     protected virtual void LoadMusic()
     {
         if (MusicAsset != null)
