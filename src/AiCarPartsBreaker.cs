@@ -105,7 +105,7 @@ public class AiCarPartsBreaker : MonoBehaviour {
 					currentPartIndex = i;
 
 					spriteRenderer.sprite = partGraphics.PartVariations[currentPartIndex].sprite;
-					StartCoroutine(ColliderVitutus(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
+					StartCoroutine(ResizeCollider(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
 				}
 			}
 		}else{
@@ -116,13 +116,13 @@ public class AiCarPartsBreaker : MonoBehaviour {
 					currentPartIndex = i;
 
 					spriteRenderer.sprite = partGraphics.PartVariations[currentPartIndex].sprite;
-					StartCoroutine(ColliderVitutus(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
+					StartCoroutine(ResizeCollider(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
 				}
 			}
 		}
 	}
 
-	IEnumerator ColliderVitutus(float startRadius, float targetRadius, Vector2 startOffset, Vector2 targetOffset){
+	IEnumerator ResizeCollider(float startRadius, float targetRadius, Vector2 startOffset, Vector2 targetOffset){
 		var timex = 0.0f;
 		var currentTime = 0.0f;
 		float radius = 0f;

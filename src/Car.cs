@@ -65,7 +65,7 @@ public class Car : MonoBehaviour {
 	private float spinMultiplier;
 	private float suspensionMultiplier;
 	private float tireMultiplier;
-	private bool throttle;
+	private bool noInput;
 	private bool isBraking;
 	private float verticalWindForceMultiplier = 0.05f;
 	private bool SlowAccelerating = true;
@@ -266,7 +266,7 @@ public class Car : MonoBehaviour {
 			}
 			
 			if (Direction > 0 && !SlowAccelerating) { /// ACCELERATING FORWARD
-				throttle = false;
+				noInput = false;
 				isBraking = false;
 				CarInfo.isRubberBurning = false;
 
@@ -337,7 +337,7 @@ public class Car : MonoBehaviour {
 				}
 			}
 			else if (Direction < 0) { // Braking or reversing
-				throttle = false;
+				noInput = false;
 				isBraking = false;
 				
 				if (myRigidBody2D.velocity.x >= 20) {
@@ -389,7 +389,7 @@ public class Car : MonoBehaviour {
 			}
 			else { /// NOT MOVING
 				CarInfo.isScreeching = false;
-				throttle = true;
+				noInput = true;
 				isBraking = false;
 
 				if (Mathf.Abs (myRigidBody2D.velocity.x) <= 6) {
@@ -399,7 +399,7 @@ public class Car : MonoBehaviour {
 
 			CarInfo.isBraking = isBraking;
 			
-			if (throttle != true) {
+			if (noInput != true) {
 				switch (carSettings.carType) { // Based on car type
 					case Enums.CarType.RearWheelDrive:
 						if (!isBraking) { // Check if braking

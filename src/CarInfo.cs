@@ -62,9 +62,9 @@ public class CarInfo : MonoBehaviour {
             totalMass += (mass * grav);
         }
 
-        CarBody[] counterArray = transform.root.GetComponentsInChildren<CarBody>();
+        CarBody[] carBodies = transform.root.GetComponentsInChildren<CarBody>();
 
-        foreach (CarBody i in counterArray)
+        foreach (CarBody i in carBodies)
         {
             if (!i.OnlyParticleSpawner)
             {

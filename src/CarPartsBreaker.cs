@@ -150,8 +150,8 @@ public class CarPartsBreaker : MonoBehaviour
 
     void DamageDealer(float damage, Vector3 collisionPosition)
     {
-        float particlemodifier = 0.95f * damage;
-        Health = Health - particlemodifier;
+        float damageAccepted = 0.95f * damage;
+        Health = Health - damageAccepted;
 
         if (Health >= 0)
         {
@@ -182,7 +182,7 @@ public class CarPartsBreaker : MonoBehaviour
                 if (!spawningWreckages)
                 {
                     spawningWreckages = true;
-                    SpawnWreckageParts(particlemodifier * 2f);
+                    SpawnWreckageParts(damageAccepted * 2f);
                     StartCoroutine(resetWreckageSpawning(0.25f));
                 }
             }
@@ -190,11 +190,11 @@ public class CarPartsBreaker : MonoBehaviour
 
         if (partDispenser)
         {
-            partDispenser.SpawnBrokenPart(particlemodifier, collisionPosition, true);
+            partDispenser.SpawnBrokenPart(damageAccepted, collisionPosition, true);
 
-            if(particlemodifier > 10)
+            if(damageAccepted > 10)
             {
-                SpawnWreckageParts(particlemodifier);
+                SpawnWreckageParts(damageAccepted);
             }
         }
     }
@@ -248,7 +248,7 @@ public class CarPartsBreaker : MonoBehaviour
 
                     if (damageCollider.radius != partGraphics.PartVariations[currentPartIndex].colliderRadius || damageCollider.offset != partGraphics.PartVariations[currentPartIndex].colliderOffset)
                     {
-                        StartCoroutine(ColliderVitutus(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
+                        StartCoroutine(ResizeCollider(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
                     }
                          
                     if (checkIfUnderGround)
@@ -272,7 +272,7 @@ public class CarPartsBreaker : MonoBehaviour
                     spriteRenderer.sprite = partGraphics.PartVariations[currentPartIndex].sprite;
                     if (damageCollider.radius != partGraphics.PartVariations[currentPartIndex].colliderRadius || damageCollider.offset != partGraphics.PartVariations[currentPartIndex].colliderOffset)
                     {
-                        StartCoroutine(ColliderVitutus(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
+                        StartCoroutine(ResizeCollider(damageCollider.radius, partGraphics.PartVariations[currentPartIndex].colliderRadius, damageCollider.offset, partGraphics.PartVariations[currentPartIndex].colliderOffset));
                     }
                     if (checkIfUnderGround)
                     {
@@ -283,7 +283,7 @@ public class CarPartsBreaker : MonoBehaviour
         }
     }
 
-    IEnumerator ColliderVitutus(float startRadius, float targetRadius, Vector2 startOffset, Vector2 targetOffset)
+    IEnumerator ResizeCollider(float startRadius, float targetRadius, Vector2 startOffset, Vector2 targetOffset)
     {
         float timex = 0f;
         float currentTime = 0;

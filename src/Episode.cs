@@ -116,7 +116,7 @@ public abstract class Episode
 
     #endregion
 
-    public delegate void StatsUpdatedEventHandler(Episode vehicle);
+    public delegate void StatsUpdatedEventHandler(Episode episode);
 
     public event StatsUpdatedEventHandler OnStatsUpdated;
 }

@@ -62,7 +62,7 @@ public class EpisodeButton : SelectButton
 		}
 	}
 
-	private void OnStatsUpdatedEventHandler(Episode newVehicle)
+	private void OnStatsUpdatedEventHandler(Episode episode)
 	{
 		Refresh();
 	}

@@ -48,12 +48,12 @@ public class Gradient : BaseMeshEffect
 					}
 				}
 				
-				float tupple = 1 / (topPosition - bottomPosition);
+				float inverseHeight = 1 / (topPosition - bottomPosition);
 				var tempVertex = new UIVertex();
 				for (int i = 0; i < helper.currentVertCount; i++)
 				{
 					helper.PopulateUIVertex(ref tempVertex, i);
-					tempVertex.color =  Color32.Lerp(EndColor, StartColor, ((tempVertex.position.y - bottomPosition) * tupple) - Offset);
+					tempVertex.color =  Color32.Lerp(EndColor, StartColor, ((tempVertex.position.y - bottomPosition) * inverseHeight) - Offset);
 					helper.SetUIVertex(tempVertex, i);
 				}
 				break;
@@ -76,12 +76,12 @@ public class Gradient : BaseMeshEffect
                     }
                 }
                 
-                float tuppleX = 1 / (rightPosition - leftPosition);
+                float inverseWidth = 1 / (rightPosition - leftPosition);
                 var tempXVertex = new UIVertex();
                 for (int i = 0; i < helper.currentVertCount; i++)
                 {
                     helper.PopulateUIVertex(ref tempXVertex, i);
-                    tempXVertex.color =  Color32.Lerp(EndColor, StartColor, ((tempXVertex.position.x - leftPosition) * tuppleX) - Offset);
+                    tempXVertex.color =  Color32.Lerp(EndColor, StartColor, ((tempXVertex.position.x - leftPosition) * inverseWidth) - Offset);
                     helper.SetUIVertex(tempXVertex, i);
                 }
                 break;

@@ -16,8 +16,8 @@ public class MonsterTruckOneCar : Vehicle {
 			if (Bought) {
 				return true;
 			}
-			int first = PlayerProgression.Vehicles.Where (x => x.GetID () == Enums.Vehicle.Second).Select (x => x.PacketCount).FirstOrDefault ();
-			if (first >= PacketsNeeded) {
+			int packetCount = PlayerProgression.Vehicles.Where (x => x.GetID () == Enums.Vehicle.Second).Select (x => x.PacketCount).FirstOrDefault ();
+			if (packetCount >= PacketsNeeded) {
 				return true;
 			} else {
 				return false;

@@ -44,8 +44,8 @@ public class PacketManager
                 }
             case Enums.PacketType.Car:
                 Enums.CarPacketType carPacketType;
-                var carsAllUnlocked = PlayerProgression.Vehicles.Count(x => x.Available == false);
-                if (carsAllUnlocked == 0)
+                var lockedCars = PlayerProgression.Vehicles.Count(x => x.Available == false);
+                if (lockedCars == 0)
                 {
                     carPacketType = Enums.CarPacketType.CarUpdate;
                 }

@@ -140,18 +140,18 @@ public abstract class SoundManager : MonoBehaviour
         foreach (var button in menuButtons)
         {
             int count = button.onClick.GetPersistentEventCount();
-            bool addClick = false;
+            bool hasSoundEvent = false;
             for (int i = 0; i < count; i++)
             {
                 Object target = button.onClick.GetPersistentTarget(i);
                 if (target is SoundManager)
                 {
                     Debug.Log("Button " + button.name + " had propably sound event, skipping the default one");
-                    addClick = true;
+                    hasSoundEvent = true;
                 }
             }
 
-            if(!addClick && button.name.CompareTo("Braking Button") != 0)
+            if(!hasSoundEvent && button.name.CompareTo("Braking Button") != 0)
             {
                 button.onClick.AddListener(delegate { PlayUIClick(); });
             }

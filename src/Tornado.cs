@@ -28,7 +28,7 @@ public class Tornado : MonoBehaviour {
     private Transform carrotTransform;
     private Transform myTransform;
     private Vector2 velocity; // current velocity, for smooth damping
-    private float smoothSpeed = 0.5f;
+    private float smoothTime = 0.5f;
     /// <summary>
     /// Used only when the whirlwind is higher than the player: it keeps heading right while its x
     /// minus 2 is still below the player's x.
@@ -206,9 +206,9 @@ public class Tornado : MonoBehaviour {
         // AdjustTornadoMovement snaps it to the target.
         if (moveTornado)
         {
-            // velocity is kept between frames by SmoothDamp through ref, and smoothSpeed is the
+            // velocity is kept between frames by SmoothDamp through ref, and smoothTime is the
             // roughly half second time to reach the target.
-            myTransform.position = Vector2.SmoothDamp(myTransform.position, carrot.transform.position, ref velocity, smoothSpeed);
+            myTransform.position = Vector2.SmoothDamp(myTransform.position, carrot.transform.position, ref velocity, smoothTime);
         }
     }
 

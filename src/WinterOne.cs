@@ -10,8 +10,8 @@ public class WinterOne : Episode
 	{
 		get {
 			if (Bought) return true;
-		    int multiplier = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.WinterOne).Select(x => x.PacketCount).FirstOrDefault();
-			if(multiplier >= PacketsNeeded) return true;
+		    int packetCount = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.WinterOne).Select(x => x.PacketCount).FirstOrDefault();
+			if(packetCount >= PacketsNeeded) return true;
 		    return false;
 		}
 	}

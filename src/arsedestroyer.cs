@@ -11,10 +11,10 @@ public class arsedestroyer : MonoBehaviour
     void OnCollisionEnter2D(Collision2D collision)
     {
 
-        StartCoroutine(resetBreaking(3f));
+        StartCoroutine(destroyAfter(3f));
     }
 
-    private IEnumerator resetBreaking(float seconds)
+    private IEnumerator destroyAfter(float seconds)
     {
         yield return new WaitForSeconds(seconds);
         Destroy(gameObject);
