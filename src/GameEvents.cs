@@ -42,8 +42,8 @@ public class GameEvents : MonoBehaviour {
     {
         FindObjectOfType<HallOfFamePanel>().SendAndRefresh(
                     PlayerProgression.UserId,
-                    (int) GameInfo.SelectedEpisode.BestScore,
-                    (int) GameInfo.SelectedEpisode.Level,
+                    GameInfo.SelectedEpisode.BestScore,
+                    GameInfo.SelectedEpisode.Level,
                     (int) GameInfo.SelectedEpisode.Code);
     }
 
@@ -219,7 +219,7 @@ public class GameEvents : MonoBehaviour {
 
         var gift = (RectTransform) Instantiate(
             UIManagerGame.instance.packetContentPrefab,
-            (Vector2)new Vector3(0,0),
+            new Vector3(0,0),
             Quaternion.identity);
 
         gift.transform.SetParent(UIManagerGame.instance.packetsSpot, false);

@@ -158,7 +158,7 @@ public class PacketContent: MonoBehaviour
 		this.lockIcon.enabled = false;
 		
 		this.progressBarText.text =  this.NEW_PART_STRING;
-		RectTransform progBarText = this.progressBarText.GetComponentInParent<RectTransform>() as RectTransform;
+		RectTransform progBarText = this.progressBarText.GetComponentInParent<RectTransform>();
 		progBarText.localPosition = new Vector2( 0.0f, -25.0f );
 		progBarText.sizeDelta = new Vector2(80f, progBarText.rect.height);
 

@@ -120,7 +120,7 @@ public class PacketManager
         else if (packet is CharacterPacket)
         {
             CharacterPacket character = packet as CharacterPacket;
-            var part = PlayerProgression.CharacterParts.Where(x => x.CharacterPartType == character.CharacterPartType && x.Index == character.Index).FirstOrDefault().Owned = true;
+            PlayerProgression.CharacterParts.Where(x => x.CharacterPartType == character.CharacterPartType && x.Index == character.Index).FirstOrDefault().Owned = true;
         }
     }
 
