@@ -66,7 +66,7 @@ public class AiCarPartsBreaker : MonoBehaviour {
 	}
 
 	void DamageDealer(float damage, Vector2 collisionPosition){
-		float damageAccepted = 0.95f * damage;
+		float damageAccepted = Constants.DAMAGE_CONSTANT * damage;
 		Health -= damageAccepted;
 
 		if(Health >= 0){

@@ -16,7 +16,7 @@ public class CandyOne : Episode
 		}
 	}
 
-    public override float FirstLevelTargetDistance { get { return 900; } }
+    public override float FirstLevelTargetDistance { get { return Constants.CANDYONE_TARGET_DISTANCE; } }
 
     public override float TargetDistancePercentualIncrease { get { return 10f; } }
 

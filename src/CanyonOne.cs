@@ -16,7 +16,7 @@ public class CanyonOne : Episode
 		}
 	}
 
-    public override float FirstLevelTargetDistance { get { return 600; } }
+    public override float FirstLevelTargetDistance { get { return Constants.CANYONONE_TARGET_DISTANCE; } }
 
     public override float TargetDistancePercentualIncrease { get { return 10f; } }
 

@@ -150,7 +150,7 @@ public class CarPartsBreaker : MonoBehaviour
 
     void DamageDealer(float damage, Vector3 collisionPosition)
     {
-        float damageAccepted = 0.95f * damage;
+        float damageAccepted = Constants.DAMAGE_CONSTANT * damage;
         Health = Health - damageAccepted;
 
         if (Health >= 0)

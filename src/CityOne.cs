@@ -9,7 +9,7 @@ public class CityOne : Episode
 
     public override bool Available { get { return true; } }
 
-    public override float FirstLevelTargetDistance { get { return 500; } }
+    public override float FirstLevelTargetDistance { get { return Constants.CITYONE_TARGET_DISTANCE; } }
 
     public override float TargetDistancePercentualIncrease { get { return 10f; } }
 

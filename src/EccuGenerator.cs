@@ -148,7 +148,7 @@ public class EccuGenerator : MonoBehaviour
             SetStartpoint();
         }
 
-        target.transform.parent.Translate(new Vector2(45,_lastTerrain2D.GetComponent<EdgeCollider2D>().points[0].y + 5));
+        target.transform.parent.Translate(new Vector2(Constants.LEVEL_START_OFFSET,_lastTerrain2D.GetComponent<EdgeCollider2D>().points[0].y + 5));
         SmoothCamera2D.instance.SetTarget(target);
 
 	}

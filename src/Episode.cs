@@ -70,7 +70,7 @@ public abstract class Episode
                 distance = distance + UnityEngine.Mathf.Round(distance / 100 * percentualIncrease);
                 distance = (Int32) (UnityEngine.Mathf.Round((distance / 100)) * 100);
                 level++;
-                if (level >= 99)
+                if (level >= Constants.EPISODE_MAX_LEVEL)
                 {
                     break;
                 }

@@ -84,7 +84,7 @@ public class EpisodeButton : SelectButton
 			// Change the value of displayed values for player only if this panel is unlocked by player.
 			this.levelCountText.text = currentLevel.ToString();
 
-			if (currentLevel >= 99) 
+			if (currentLevel >= Constants.EPISODE_MAX_LEVEL) 
 			{
                 PlayerProgression.Statsit.Level99Reached = true;
 				this.progressBar.sizeDelta = new Vector2(SelectButton.PROGRESS_BAR_SIZE, this.progressBar.rect.height);

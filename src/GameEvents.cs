@@ -155,7 +155,7 @@ public class GameEvents : MonoBehaviour {
 	/// </summary>
 	public void OnTapToContinueButtonClick(){
 
-        CarInfo.metersTravelledForEpisodeWithBonuses = Mathf.Round(CarInfo.metersTravelled * BoosterHandler.levelTripMultiplier) + (StatsCounter.flipCount*10);
+        CarInfo.metersTravelledForEpisodeWithBonuses = Mathf.Round(CarInfo.metersTravelled * BoosterHandler.levelTripMultiplier) + (StatsCounter.flipCount*Constants.SPIN_BONUS);
 
 		StatsCounter.instance.UpdateStats();
 		GameEvents.OnUpdateProgression();

@@ -177,7 +177,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>Meters from starting postion</returns>
 	public static float CalculateDistance(float startPosition, float currentPosition){
-		return (currentPosition - (startPosition + LevelStartingPositionX))/10f;
+		return (currentPosition - (startPosition + LevelStartingPositionX))/Constants.DISTANCE_DIVIDER;
 	}
 
 	// Update is called once per frame

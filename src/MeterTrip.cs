@@ -43,7 +43,7 @@ public class MeterTrip : MonoBehaviour
     {
         if (!GameManager.IsPaused && !GameManager.IsDead && GameManager.LevelStarted && EccuGenerator.Length != 0)
         {
-            float dist = GameManager.CalculateDistance(45f, carController.transform.position.x);
+            float dist = GameManager.CalculateDistance(Constants.LEVEL_START_OFFSET, carController.transform.position.x);
             if (dist < 0f)
             {
                 dist = 0;

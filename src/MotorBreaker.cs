@@ -169,7 +169,7 @@ public class MotorBreaker : MonoBehaviour {
 
     private void DamageDealer(float damage)
     {
-        float dmgDelt = 1f * damage;
+        float dmgDelt = Constants.MOTOR_DAMAGE_CONSTANT * damage;
         motorHealth -= dmgDelt;
         if (motorHealth < 0f)
         {

@@ -94,7 +94,7 @@ public class PacketContent: MonoBehaviour
                 float componentsNeeded;
                 if( packet.PacketCode == Enums.CarPacketType.CarUpdate ){
 				componentsCollected = PlayerProgression.Vehicles.Where(x => x.GetID() == packet.VehicleCode).FirstOrDefault().UILevel;
-				componentsNeeded = 99;
+				componentsNeeded = Constants.VEHICLE_MAX_LEVEL;
                    }else{
 				componentsCollected = PlayerProgression.Vehicles.Where(x => x.GetID() == packet.VehicleCode).FirstOrDefault().PacketCount;
                 componentsNeeded = PlayerProgression.Vehicles.Where(x => x.GetID() == packet.VehicleCode).FirstOrDefault().PacketsNeeded;

@@ -95,7 +95,7 @@ public class SkijumpMeter : MonoBehaviour
 
         private static float CalculateDistance(float startPosition, float currentPosition)
         {
-            return (currentPosition - startPosition) / 10;   //Calculation to put the distance in measurements
+            return (currentPosition - startPosition) / Constants.DISTANCE_DIVIDER;   //Calculation to put the distance in measurements
         }
 
 

@@ -66,14 +66,14 @@ public class StatsCounter : MonoBehaviour
 		    {   
 			    if (spin > 0)
 			    {
-				    spinScore += 10;
+				    spinScore += Constants.SPIN_BONUS;
 				    flipCount += 1;
 				    PlayerProgression.Statsit.Flips += 1;
 				    AnimationManager.instance.PlayFeedbackFlip(spinScore, false);
 			    }
 			    else
 			    {
-				    spinScore += 10;
+				    spinScore += Constants.SPIN_BONUS;
 				    flipCount += 1;
 				    PlayerProgression.Statsit.Flips += 1;
 				    AnimationManager.instance.PlayFeedbackFlip(spinScore, false);

@@ -295,7 +295,7 @@ public class UIManagerGame : MonoBehaviour
         if (bonusCounter)
         {
             tripBonusCountText.text = "+" + Mathf.Round((BoosterHandler.levelTripMultiplier * 100) - 100) + "%";
-            flipBonusCountText.text = "+" + StatsCounter.flipCount * 10;
+            flipBonusCountText.text = "+" + StatsCounter.flipCount * Constants.SPIN_BONUS;
             bonusCounter = false;
         }
 	}

@@ -52,7 +52,7 @@ public abstract class Vehicle
         get { return _level; }
         set
         {
-            if (value < 99)
+            if (value < Constants.VEHICLE_MAX_LEVEL)
             {
                 _level = value;
 

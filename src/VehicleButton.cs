@@ -80,18 +80,18 @@ public class VehicleButton : SelectButton
 			levelCountText.text = currentLevel.ToString ();
 			// Level 99 or more fills the bar, shows the completed text and records the level-99
 			// statistic.
-			if (currentLevel >= 99) {
+			if (currentLevel >= Constants.VEHICLE_MAX_LEVEL) {
 				PlayerProgression.Statsit.Level99Reached = true;
-				progressBar.sizeDelta = new Vector2 (58, progressBar.rect.height);
+				progressBar.sizeDelta = new Vector2 (PROGRESS_BAR_SIZE, progressBar.rect.height);
 				progressbarText.text = COMPLETED_STRING;
 			} else {
-				progressBar.sizeDelta = new Vector2 ((float)currentLevel / 99f * 58f, progressBar.rect.height);
-                progressbarText.text = currentLevel + "/" + 99;
+				progressBar.sizeDelta = new Vector2 ((float)currentLevel / Constants.VEHICLE_MAX_LEVEL * PROGRESS_BAR_SIZE, progressBar.rect.height);
+                progressbarText.text = currentLevel + "/" + Constants.VEHICLE_MAX_LEVEL;
 			}
 		} 
 		else 
 		{
-				progressBar.sizeDelta = new Vector2 ((float)currentProgress / (float)totalProgress * 58f, progressBar.rect.height);
+				progressBar.sizeDelta = new Vector2 ((float)currentProgress / (float)totalProgress * PROGRESS_BAR_SIZE, progressBar.rect.height);
 				progressbarText.text = currentProgress + "/" + totalProgress;
 		}
 	}

@@ -16,7 +16,7 @@ public class WinterOne : Episode
 		}
 	}
 
-    public override float FirstLevelTargetDistance { get { return 700; } }
+    public override float FirstLevelTargetDistance { get { return Constants.WINTERONE_TARGET_DISTANCE; } }
 
     public override float TargetDistancePercentualIncrease { get { return 10f; } }
 
