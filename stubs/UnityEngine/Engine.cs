@@ -396,8 +396,7 @@ namespace UnityEngine
         {
             if (value == null)
                 return null;
-            Object uo = value as Object;
-            if (uo != null || value is Object)
+            if (value is Object)
             {
                 object mapped;
                 if (map.TryGetValue(value, out mapped))
@@ -491,7 +490,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
-            invokes.RemoveAll(e => e.target == (Object)target && (method == null || e.method == method));
+            invokes.RemoveAll(e => e.target == target && (method == null || e.method == method));
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -513,7 +512,7 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner, string methodName, Coroutine which)
         {
             foreach (Coroutine co in coroutines)
-                if (co.owner == (Object)owner && (which == null || co == which) && (methodName == null || co.methodName == methodName))
+                if (co.owner == owner && (which == null || co == which) && (methodName == null || co.methodName == methodName))
                     co.done = true;
         }
 
