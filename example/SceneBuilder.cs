@@ -3,8 +3,8 @@
  * with blank placeholder art. Register hands the engine the prefabs and assets (GameInit's
  * GameManagerGO, each episode's level, each vehicle's car, the startpoint, the reverse road block,
  * the episodes' materials) and scene 0, which SceneManager.LoadScene(0) builds again. Only what the
- * game's code looks up or needs is here: the names, tags and paths of ../shared/SCENE.md and the
- * serialized fields the scripts read. The buttons call what the inspector would have them call.
+ * game's code looks up or needs is here: the names, tags and paths the scripts look up and the
+ * serialized fields they read. The buttons call what the inspector would have them call.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -398,8 +398,7 @@ public static class SceneBuilder
         GameObject hills = Node("Hills", backgrounds.transform);
         hills.AddComponent<SpriteRenderer>().sprite = Art("hills");
         hills.AddComponent<SpriteLayerSetter>().SpriteLayer = Enums.SpriteLayer.Background;
-        ParallaxObject parallax = hills.AddComponent<ParallaxObject>();
-        parallax.MoveSpeedX = 0.5f;
+        hills.AddComponent<ParallaxObject>().MoveSpeedX = 0.5f;
     }
 
     /// <summary>
@@ -1033,8 +1032,7 @@ public static class SceneBuilder
 
     private static RectTransform Ui(string name, Transform parent)
     {
-        GameObject go = Node(name, parent);
-        return go.AddComponent<RectTransform>();
+        return Node(name, parent).AddComponent<RectTransform>();
     }
 
     /// <summary>
