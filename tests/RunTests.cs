@@ -29,11 +29,11 @@ public class RunTests : GameSession
     private static float Music(string parameter)
     {
         EventInstance music = FMOD_StudioSystem.instance.events.Last(e => e.path == "event:/Music/Music");
-        ParameterInstance value;
-        music.getParameter(parameter, out value);
-        float v;
-        value.getValue(out v);
-        return v;
+        ParameterInstance param;
+        music.getParameter(parameter, out param);
+        float value;
+        param.getValue(out value);
+        return value;
     }
 
     private static Animator Animator(string path)

@@ -233,9 +233,9 @@ public class ScreenPartsTests : GameSession
     public void ArsedropperKeysAddDistanceAndPacksAndClicksDropAnArseThatGoesAfterAHit()
     {
         Program.Command("play");
-        arsedropper arses = Object.FindObjectOfType<arsedropper>();
+        arsedropper dropper = Object.FindObjectOfType<arsedropper>();
         Assert.False(Car.instance.CAR_DEBUG);
-        arses.DropSomeArses = true;
+        dropper.DropSomeArses = true;
         float meters = CarInfo.metersTravelled;
         int packs = PlayerProgression.PacketCount;
         Host.KeysUp.Add(KeyCode.Alpha5);
